@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using IxtaZo;
+using System.Text;
+namespace PerFinMan.DAL
+{
+
+    public class RevenueTypeDAL
+    {
+         /// <summary>
+         /// Both are shared by every caller; db is set once, when the type is first used.
+         /// </summary>
+         static dbAF db;
+         static List<Model.RevenueType> _list;
+         static RevenueTypeDAL()
+        {
+            db = SysConfig.Instance.DB;
+        }
+        /// <summary>
+        /// 快速得到收入分类列表
+        /// </summary>
+        public static List<Model.RevenueType> List
+        {
+            get
+            {
+                // GetList returns null when the table is empty, so an empty result is never cached
+                // and each read queries again.
+                if (_list == null)
+                {
+                    _list = RevenueTypeDAL.GetList();
+                    return _list;
+                }
+                return _list;
+            }
+            // Assigning null makes the next read reload from the database.
+            set
+            {
+                _list = value;
+            }
+        }
+
+
+	    /// <summary>
+	    /// 得到收入分类列表
+	    /// </summary>
+	    public static List<Model.RevenueType> GetList()
+	    {
+            StringBuilder strSql = new StringBuilder("select [RecordID],[Name],[OrderQuotiety],[Remark],[CreateDate] ");
+            strSql.Append("from RevenueType");
+            // A null table and a table with no rows are both reported as null, not as an empty
+            // list.
+            DataTable dt = db.ReSelectdtb(strSql.ToString());
+		    if(dt == null || dt.Rows.Count == 0)
+                return null;
+            List<Model.RevenueType> list = new List<Model.RevenueType>();
+            foreach (DataRow r in dt.Rows)
+            {
+                list.Add(CreateModel(r));
+            }
+            return list;
+	    }
+	
+	    /// <summary>
+	    /// 得到一个收入分类的实体
+	    /// </summary>
+	    public static Model.RevenueType GetModel(int recordID)
+	    {			
+            StringBuilder strSql=new StringBuilder();
+		    strSql.Append("");
+		    DataTable dt = db.ReSelectdtb(strSql.ToString());
+		    if(dt == null || dt.Rows.Count == 0)
+                return null; 
+            return CreateModel(dt.Rows[0]);
+	    }
+
+        /// <summary>
+        /// A null row gives a null model; any other row must have all five columns.
+        /// </summary>
+        private static Model.RevenueType CreateModel(DataRow dr)
+        {
+            if (dr == null)
+                return null;
+            Model.RevenueType model=new Model.RevenueType();
+            // Values outside -32768..32767 throw OverflowException here, even though RecordID is
+            // an int.
+            model.RecordID = Convert.ToInt16(dr["RecordID"]);
+            model.Name = dr["Name"].ToString();
+            // The value goes through its string form, so DBNull arrives as an empty string.
+            model.OrderQuotiety = Util.ToInt(dr["OrderQuotiety"].ToString());
+            model.Remark = dr["Remark"].ToString();
+            // DBNull in CreateDate throws InvalidCastException.
+            model.CreateDate = Convert.ToDateTime(dr["CreateDate"]);
+            return model;
+        }
+
+        public static bool Insert(PerFinMan.Model.RevenueType model)
+        {
+            return true;
+        }
+
+        public static bool Update(PerFinMan.Model.RevenueType model)
+        {
+
+            return true;
+        }
+
+        public static bool Delete(int recordID)
+        {
+            return true;
+        }
+    }
+}
