@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using IxtaZo;
+using Base = IxtaZo.Base;
 
 namespace PerFinMan
 {
