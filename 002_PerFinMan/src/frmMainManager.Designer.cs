@@ -213,6 +213,7 @@ namespace PerFinMan
             this.btnClear.TabIndex = 8;
             this.btnClear.Text = "重置(&R)";
             this.btnClear.UseVisualStyleBackColor = true;
+            this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
             // 
             // btnClose
             // 

@@ -322,6 +322,11 @@ namespace PerFinMan
             this.Close();
         }
 
+        private void btnClear_Click(object sender, EventArgs e)
+        {
+            ClearData();
+        }
+
         /// <summary>
         /// 适应窗体变化
         /// </summary>
@@ -513,9 +518,11 @@ namespace PerFinMan
         {
             DateTime dt;
             // When the text parses, the date moves forward one day; for example, the 31st of a
-            // month becomes the 1st of the next month.
+            // month becomes the 1st of the next month. An empty date becomes today's.
             if (IxtaZo.Util.ToDateTime(txtHappenDate.Text, out dt))
                 dt = dt.AddDays(1);
+            else if (txtHappenDate.Text == "")
+                dt = DateTime.Today;
             // The result is always written back in yyyy-MM-dd form, whatever form the user typed.
             txtHappenDate.Text = dt.ToString("yyyy-MM-dd");
         }
@@ -556,7 +563,7 @@ namespace PerFinMan
             }
             else
             {
-                string strSql = string.Format("delete from {0} where RecordID={1}", typeControl, IxtaZo.Util.ToInt(dgvTotal.SelectedRows[0].Cells[0].Value));
+                string strSql = string.Format("delete from {0} where RecordID={1}", tableCur, IxtaZo.Util.ToInt(dgvTotal.SelectedRows[0].Cells[0].Value));
                 if (db.ReExNum(strSql) > 0)
                 {
                     tsslblDealInfo.ForeColor = Color.Green;
@@ -646,21 +653,19 @@ namespace PerFinMan
         }
 
         /// <summary>
-        /// Only the category table changes here. tableCur keeps its value until the matching input
-        /// radio button's click runs.
+        /// The search panel's choice switches the records and the categories as the input radio
+        /// button does, and ticks it.
         /// </summary>
         private void rbRevenueSearch_Click(object sender, EventArgs e)
         {
-            typeCur = "RevenueType";
-            DataBindCBBAll();
             rbRevenue.Checked = true;
+            rbRevenue_Click(sender, e);
         }
 
         private void rbExpenditureSearch_Click(object sender, EventArgs e)
         {
-            typeCur = "ExpenditureType";
-            DataBindCBBAll();
             rbExpenditure.Checked = true;
+            rbExpenditure_Click(sender, e);
         }
         #endregion
         #endregion 事件
