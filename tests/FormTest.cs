@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs PerFinMan's windows in a folder of their own, where dbAF makes
+    /// PersonalMoneyManager.mdb from the schema script, and reaches their controls as the
+    /// Designer names them.
+    /// </summary>
+    public abstract class FormTest : IDisposable
+    {
+        private readonly string oldFolder = Environment.CurrentDirectory;
+        private readonly List<Form> forms = new List<Form>();
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "perfinman-" + Guid.NewGuid().ToString("N"));
+
+        protected FormTest()
+        {
+            Directory.CreateDirectory(Folder);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PersonalMoneyManager.sql"), Path.Combine(Folder, "PersonalMoneyManager.sql"));
+            Environment.CurrentDirectory = Folder;
+        }
+
+        protected T Open<T>() where T : Form, new()
+        {
+            T form = new T();
+            forms.Add(form);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        protected static T Get<T>(Form form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        protected static void Set(Form form, string name, string text)
+        {
+            Get<Control>(form, name).Text = text;
+        }
+
+        protected static void Click(Form form, string name)
+        {
+            object control = form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            control.GetType().GetMethod("PerformClick").Invoke(control, null);
+        }
+
+        protected static DataTable Rows(Form form)
+        {
+            return (DataTable)Get<DataGridView>(form, "dgvTotal").DataSource;
+        }
+
+        public void Dispose()
+        {
+            foreach (Form form in forms)
+                form.Dispose();
+            Environment.CurrentDirectory = oldFolder;
+            Directory.Delete(Folder, true);
+        }
+    }
+}
