@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -53,6 +54,30 @@ namespace Tests
         protected static DataTable Rows(Form form)
         {
             return (DataTable)Get<DataGridView>(form, "dgvTotal").DataSource;
+        }
+
+        /// <summary>
+        /// Runs the action, answers the message box it shows and gives back the box's text (null
+        /// when none was shown). Mono's message box is a form of its own.
+        /// </summary>
+        protected static string Answer(DialogResult answer, Action action)
+        {
+            string text = null;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (box == null)
+                        return;
+                    timer.Stop();
+                    text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                    box.DialogResult = answer;
+                };
+                timer.Start();
+                action();
+            }
+            return text;
         }
 
         public void Dispose()

@@ -116,7 +116,9 @@ namespace PerFinMan
                         yearNode = new TreeNode(dtNow.Year.ToString());
                         tvReport.Nodes.Add(yearNode);
 
-                        BindTreeDAL(yearNode, dtNow, pastMonth, pastDay);
+                        // A new year always starts with a month node, even when its month is the
+                        // previous row's month of the year before.
+                        BindTreeDAL(yearNode, dtNow, 0, pastDay);
                     }
                     else
                     {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Data.OleDb;
 using IxtaZo;
 using PerFinMan.Model;
 using System.Windows.Forms;
@@ -78,8 +79,8 @@ namespace PerFinMan.DAL
         /// <returns></returns>
         public static RevenueType GetModel(int recordID)
         {
-            string sql = @"";
-            DataTable dt = db.ReSelectdtb(sql);
+            string sql = @"select [RecordID],[Name],[OrderQuotiety],[Remark],[CreateDate] from ExpenditureType where [RecordID]=@RecordID";
+            DataTable dt = db.ReSelectdtb(sql, new OleDbParameter[] { new OleDbParameter("@RecordID", recordID) });
             if (dt == null || dt.Rows.Count == 0) return null;
             return CreateModel(dt.Rows[0]);
         }
@@ -108,7 +109,8 @@ namespace PerFinMan.DAL
         /// <returns></returns>
         public static bool Insert(RevenueType model)
         {
-            return true;
+            string sql = "insert into ExpenditureType ([Name],[OrderQuotiety],[Remark],[CreateDate]) values (@Name,@OrderQuotiety,@Remark,@CreateDate)";
+            return db.ReExNum(sql, Parameters(model)) > 0;
         }
 
         /// <summary>
@@ -118,7 +120,23 @@ namespace PerFinMan.DAL
         /// <returns></returns>
         public static bool Update(RevenueType model)
         {
-            return true;
+            string sql = "update ExpenditureType set [Name]=@Name,[OrderQuotiety]=@OrderQuotiety,[Remark]=@Remark,[CreateDate]=@CreateDate where [RecordID]=@RecordID";
+            OleDbParameter[] parameters = Parameters(model);
+            Array.Resize(ref parameters, parameters.Length + 1);
+            parameters[parameters.Length - 1] = new OleDbParameter("@RecordID", model.RecordID);
+            return db.ReExNum(sql, parameters) > 0;
+        }
+
+        /// <summary>
+        /// The model's columns in the order Insert and Update write them.
+        /// </summary>
+        private static OleDbParameter[] Parameters(RevenueType model)
+        {
+            return new OleDbParameter[] {
+                new OleDbParameter("@Name", (object)model.Name ?? DBNull.Value),
+                new OleDbParameter("@OrderQuotiety", model.OrderQuotiety),
+                new OleDbParameter("@Remark", (object)model.Remark ?? DBNull.Value),
+                new OleDbParameter("@CreateDate", OleDbType.Date) { Value = model.CreateDate }};
         }
 
         /// <summary>
@@ -128,7 +146,7 @@ namespace PerFinMan.DAL
         /// <returns></returns>
         public static bool Delete(int recordID)
         {
-            return true;
+            return db.ReExNum("delete from ExpenditureType where [RecordID]=@RecordID", new OleDbParameter[] { new OleDbParameter("@RecordID", recordID) }) > 0;
         }
     }
 }

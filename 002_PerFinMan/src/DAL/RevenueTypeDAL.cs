@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using IxtaZo;
 using System.Text;
 namespace PerFinMan.DAL
@@ -67,8 +68,8 @@ namespace PerFinMan.DAL
 	    public static Model.RevenueType GetModel(int recordID)
 	    {			
             StringBuilder strSql=new StringBuilder();
-		    strSql.Append("");
-		    DataTable dt = db.ReSelectdtb(strSql.ToString());
+		    strSql.Append("select [RecordID],[Name],[OrderQuotiety],[Remark],[CreateDate] from RevenueType where [RecordID]=@RecordID");
+		    DataTable dt = db.ReSelectdtb(strSql.ToString(), new OleDbParameter[] { new OleDbParameter("@RecordID", recordID) });
 		    if(dt == null || dt.Rows.Count == 0)
                 return null; 
             return CreateModel(dt.Rows[0]);
@@ -96,18 +97,34 @@ namespace PerFinMan.DAL
 
         public static bool Insert(PerFinMan.Model.RevenueType model)
         {
-            return true;
+            string sql = "insert into RevenueType ([Name],[OrderQuotiety],[Remark],[CreateDate]) values (@Name,@OrderQuotiety,@Remark,@CreateDate)";
+            return db.ReExNum(sql, Parameters(model)) > 0;
         }
 
         public static bool Update(PerFinMan.Model.RevenueType model)
         {
+            string sql = "update RevenueType set [Name]=@Name,[OrderQuotiety]=@OrderQuotiety,[Remark]=@Remark,[CreateDate]=@CreateDate where [RecordID]=@RecordID";
+            OleDbParameter[] parameters = Parameters(model);
+            Array.Resize(ref parameters, parameters.Length + 1);
+            parameters[parameters.Length - 1] = new OleDbParameter("@RecordID", model.RecordID);
+            return db.ReExNum(sql, parameters) > 0;
+        }
 
-            return true;
+        /// <summary>
+        /// The model's columns in the order Insert and Update write them.
+        /// </summary>
+        private static OleDbParameter[] Parameters(PerFinMan.Model.RevenueType model)
+        {
+            return new OleDbParameter[] {
+                new OleDbParameter("@Name", (object)model.Name ?? DBNull.Value),
+                new OleDbParameter("@OrderQuotiety", model.OrderQuotiety),
+                new OleDbParameter("@Remark", (object)model.Remark ?? DBNull.Value),
+                new OleDbParameter("@CreateDate", OleDbType.Date) { Value = model.CreateDate }};
         }
 
         public static bool Delete(int recordID)
         {
-            return true;
+            return db.ReExNum("delete from RevenueType where [RecordID]=@RecordID", new OleDbParameter[] { new OleDbParameter("@RecordID", recordID) }) > 0;
         }
     }
 }
