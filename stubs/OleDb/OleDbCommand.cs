@@ -3,21 +3,18 @@
 // #date# literals become text in the one sortable form yyyy-MM-dd HH:mm:ss, "delete * from"
 // loses its star, and every placeholder (@name, ?, ?name) is bound by position, names ignored,
 // as OLE DB does. Dates written as DateTime or as text are kept in that same sortable form.
-using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Globalization;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
+using SQLiteBridge;
 
 namespace System.Data.OleDb
 {
     public sealed class OleDbCommand : DbCommand
     {
-        internal const string DateFormat = "yyyy-MM-dd HH:mm:ss";
-
         private OleDbConnection connection;
         private OleDbTransaction transaction;
         private readonly OleDbParameterCollection parameters = new OleDbParameterCollection();
@@ -114,14 +111,10 @@ namespace System.Data.OleDb
         {
             if (connection == null || connection.State != ConnectionState.Open)
                 throw new InvalidOperationException("ExecuteReader requires an open and available Connection.");
-            SQLiteCommand command = new SQLiteCommand(ToSQLite(CommandText), connection.Inner);
+            SQLiteCommand command = new SQLiteCommand(BridgeSql.ToSQLite(CommandText, true), connection.Inner);
             if (transaction != null)
                 command.Transaction = transaction.Inner;
-            foreach (OleDbParameter parameter in parameters)
-            {
-                if (parameter.Direction == ParameterDirection.Input || parameter.Direction == ParameterDirection.InputOutput)
-                    command.Parameters.Add(new SQLiteParameter { Value = parameter.Value is DateTime ? ((DateTime)parameter.Value).ToString(DateFormat) : parameter.Value ?? DBNull.Value });
-            }
+            BridgeSql.Bind(command, parameters, true);
             return command;
         }
 
@@ -160,72 +153,12 @@ namespace System.Data.OleDb
                         continue;
                     using (SQLiteCommand fix = new SQLiteCommand(string.Format("update [{0}] set [{1}] = ? where rowid = ?", table, column), write.Connection, write.Transaction))
                     {
-                        fix.Parameters.Add(new SQLiteParameter { Value = date.ToString(DateFormat) });
+                        fix.Parameters.Add(new SQLiteParameter { Value = date.ToString(BridgeSql.DateFormat) });
                         fix.Parameters.Add(new SQLiteParameter { Value = row.Key });
                         fix.ExecuteNonQuery();
                     }
                 }
             }
-        }
-
-        /// <summary>
-        /// Access SQL to SQLite, outside quoted text and names only.
-        /// </summary>
-        internal static string ToSQLite(string sql)
-        {
-            sql = Regex.Replace(sql, @"^\s*delete\s+\*\s+from\b", "delete from", RegexOptions.IgnoreCase);
-            StringBuilder result = new StringBuilder();
-            // The LIMIT of a TOP waits for the end of the query it belongs to: the closing
-            // bracket of its depth, or the end of the text.
-            Stack<KeyValuePair<int, string>> limits = new Stack<KeyValuePair<int, string>>();
-            int depth = 0;
-            for (int i = 0; i < sql.Length; i++)
-            {
-                char c = sql[i];
-                Match top = Regex.Match(sql.Substring(i), @"^top\s+(\d+)\s+", RegexOptions.IgnoreCase);
-                if (c == '\'' || c == '"' || c == '[')
-                {
-                    int end = sql.IndexOf(c == '[' ? ']' : c, i + 1);
-                    while (c != '[' && end >= 0 && end + 1 < sql.Length && sql[end + 1] == c)
-                        end = sql.IndexOf(c, end + 2);
-                    end = end < 0 ? sql.Length - 1 : end;
-                    result.Append(sql, i, end - i + 1);
-                    i = end;
-                }
-                else if (c == '#')
-                {
-                    int end = sql.IndexOf('#', i + 1);
-                    DateTime date = DateTime.Parse(sql.Substring(i + 1, end - i - 1), CultureInfo.InvariantCulture);
-                    result.Append('\'').Append(date.ToString(DateFormat)).Append('\'');
-                    i = end;
-                }
-                else if (c == '@' || c == '?')
-                {
-                    result.Append('?');
-                    while (i + 1 < sql.Length && (char.IsLetterOrDigit(sql[i + 1]) || sql[i + 1] == '_'))
-                        i++;
-                }
-                else if (top.Success && (i == 0 || !(char.IsLetterOrDigit(sql[i - 1]) || sql[i - 1] == '_')))
-                {
-                    limits.Push(new KeyValuePair<int, string>(depth, " LIMIT " + top.Groups[1].Value));
-                    i += top.Length - 1;
-                }
-                else
-                {
-                    if (c == '(')
-                        depth++;
-                    if (c == ')')
-                    {
-                        while (limits.Count > 0 && limits.Peek().Key == depth)
-                            result.Append(limits.Pop().Value);
-                        depth--;
-                    }
-                    result.Append(c);
-                }
-            }
-            while (limits.Count > 0)
-                result.Append(limits.Pop().Value);
-            return result.ToString();
         }
     }
 
@@ -302,77 +235,11 @@ namespace System.Data.OleDb
         public override void ResetDbType() { oleDbType = OleDbType.VarWChar; }
     }
 
-    public sealed class OleDbParameterCollection : DbParameterCollection
+    public sealed class OleDbParameterCollection : BridgeParameterCollection<OleDbParameter>
     {
-        private readonly List<OleDbParameter> items = new List<OleDbParameter>();
-
-        public OleDbParameter Add(OleDbParameter value)
-        {
-            items.Add(value);
-            return value;
-        }
-
         public OleDbParameter AddWithValue(string parameterName, object value)
         {
             return Add(new OleDbParameter(parameterName, value));
         }
-
-        public override int Add(object value)
-        {
-            Add((OleDbParameter)value);
-            return items.Count - 1;
-        }
-
-        public override void AddRange(Array values)
-        {
-            foreach (object value in values)
-                Add(value);
-        }
-
-        public override void Clear() { items.Clear(); }
-
-        public override bool Contains(object value) { return items.Contains(value as OleDbParameter); }
-
-        public override bool Contains(string value) { return IndexOf(value) >= 0; }
-
-        public override void CopyTo(Array array, int index) { ((ICollection)items).CopyTo(array, index); }
-
-        public override int Count { get { return items.Count; } }
-
-        public override IEnumerator GetEnumerator() { return items.GetEnumerator(); }
-
-        protected override DbParameter GetParameter(int index) { return items[index]; }
-
-        protected override DbParameter GetParameter(string parameterName)
-        {
-            int index = IndexOf(parameterName);
-            if (index < 0)
-                throw new IndexOutOfRangeException("No parameter named " + parameterName + ".");
-            return items[index];
-        }
-
-        public override int IndexOf(object value) { return items.IndexOf(value as OleDbParameter); }
-
-        public override int IndexOf(string parameterName) { return items.FindIndex(p => p.ParameterName == parameterName); }
-
-        public override void Insert(int index, object value) { items.Insert(index, (OleDbParameter)value); }
-
-        public override bool IsFixedSize { get { return false; } }
-
-        public override bool IsReadOnly { get { return false; } }
-
-        public override bool IsSynchronized { get { return false; } }
-
-        public override void Remove(object value) { items.Remove((OleDbParameter)value); }
-
-        public override void RemoveAt(int index) { items.RemoveAt(index); }
-
-        public override void RemoveAt(string parameterName) { items.RemoveAt(IndexOf(parameterName)); }
-
-        protected override void SetParameter(int index, DbParameter value) { items[index] = (OleDbParameter)value; }
-
-        protected override void SetParameter(string parameterName, DbParameter value) { items[IndexOf(parameterName)] = (OleDbParameter)value; }
-
-        public override object SyncRoot { get { return ((ICollection)items).SyncRoot; } }
     }
 }
