@@ -13,82 +13,37 @@ using SQLiteBridge;
 
 namespace System.Data.OleDb
 {
-    public sealed class OleDbCommand : DbCommand
+    public sealed class OleDbCommand : BridgeCommand
     {
-        private OleDbConnection connection;
-        private OleDbTransaction transaction;
         private readonly OleDbParameterCollection parameters = new OleDbParameterCollection();
 
-        public OleDbCommand() { CommandType = CommandType.Text; }
+        public OleDbCommand() { }
 
-        public OleDbCommand(string cmdText) : this() { CommandText = cmdText; }
+        public OleDbCommand(string cmdText) { CommandText = cmdText; }
 
-        public OleDbCommand(string cmdText, OleDbConnection connection) : this(cmdText) { this.connection = connection; }
+        public OleDbCommand(string cmdText, OleDbConnection connection) : this(cmdText) { Connection = connection; }
 
-        public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction) : this(cmdText, connection) { this.transaction = transaction; }
+        public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction) : this(cmdText, connection) { Transaction = transaction; }
 
-        public override string CommandText { get; set; }
-
-        public override int CommandTimeout { get; set; }
-
-        /// <summary>Kept for the caller; the text always runs as SQL, which Jet also does for a query.</summary>
-        public override CommandType CommandType { get; set; }
-
-        public override bool DesignTimeVisible { get; set; }
-
-        public override UpdateRowSource UpdatedRowSource { get; set; }
+        protected override bool Positional { get { return true; } }
 
         public new OleDbConnection Connection
         {
-            get { return connection; }
-            set { connection = value; }
-        }
-
-        protected override DbConnection DbConnection
-        {
-            get { return connection; }
-            set { connection = (OleDbConnection)value; }
+            get { return (OleDbConnection)DbConnection; }
+            set { DbConnection = value; }
         }
 
         public new OleDbTransaction Transaction
         {
-            get { return transaction; }
-            set { transaction = value; }
-        }
-
-        protected override DbTransaction DbTransaction
-        {
-            get { return transaction; }
-            set { transaction = (OleDbTransaction)value; }
+            get { return (OleDbTransaction)DbTransaction; }
+            set { DbTransaction = value; }
         }
 
         public new OleDbParameterCollection Parameters { get { return parameters; } }
 
         protected override DbParameterCollection DbParameterCollection { get { return parameters; } }
 
-        public override void Cancel() { }
-
-        public override void Prepare() { }
-
         protected override DbParameter CreateDbParameter() { return new OleDbParameter(); }
-
-        public override int ExecuteNonQuery()
-        {
-            using (SQLiteCommand command = Build())
-            {
-                int result = command.ExecuteNonQuery();
-                Match write = Regex.Match(command.CommandText, @"^\s*(?:insert\s+into|update)\s+\[?(\w+)", RegexOptions.IgnoreCase);
-                if (write.Success)
-                    KeepDatesSortable(write.Groups[1].Value, command);
-                return result;
-            }
-        }
-
-        public override object ExecuteScalar()
-        {
-            using (DbDataReader reader = ExecuteReader())
-                return reader.Read() ? reader.GetValue(0) : null;
-        }
 
         public new OleDbDataReader ExecuteReader()
         {
@@ -97,8 +52,8 @@ namespace System.Data.OleDb
 
         public new OleDbDataReader ExecuteReader(CommandBehavior behavior)
         {
-            if (connection != null && connection.Workbook != null)
-                return new OleDbDataReader(OleDbExcel.Select(connection.Workbook, CommandText).CreateDataReader());
+            if (Connection != null && Connection.Workbook != null)
+                return new OleDbDataReader(OleDbExcel.Select(Connection.Workbook, CommandText).CreateDataReader());
             return new OleDbDataReader(Build().ExecuteReader(behavior));
         }
 
@@ -107,15 +62,11 @@ namespace System.Data.OleDb
             return ExecuteReader(behavior);
         }
 
-        private SQLiteCommand Build()
+        protected override void AfterWrite(SQLiteCommand command)
         {
-            if (connection == null || connection.State != ConnectionState.Open)
-                throw new InvalidOperationException("ExecuteReader requires an open and available Connection.");
-            SQLiteCommand command = new SQLiteCommand(BridgeSql.ToSQLite(CommandText, true), connection.Inner);
-            if (transaction != null)
-                command.Transaction = transaction.Inner;
-            BridgeSql.Bind(command, parameters, true);
-            return command;
+            Match write = Regex.Match(command.CommandText, @"^\s*(?:insert\s+into|update)\s+\[?(\w+)", RegexOptions.IgnoreCase);
+            if (write.Success)
+                KeepDatesSortable(write.Groups[1].Value, command);
         }
 
         /// <summary>

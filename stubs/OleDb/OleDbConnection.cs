@@ -1,21 +1,19 @@
 // Stand-in for the System.Data.OleDb provider with the Jet (Microsoft Access .mdb) and ACE
 // (Excel .xlsx) OLE DB providers, which these machines lack. Jet's work is handed to SQLite
-// (System.Data.SQLite): the .mdb file is a SQLite database, made on first open from the schema
-// script beside it (the same name ending in .sql) when the file is not there yet. Compiled as
-// source into each assembly that uses System.Data.OleDb, off Windows only.
+// (System.Data.SQLite, through stubs/SQLiteBridge): the .mdb file is a SQLite database, made on
+// first open from the schema script beside it (the same name ending in .sql) when the file is
+// not there yet. Compiled as source into each assembly that uses System.Data.OleDb, off Windows
+// only.
 using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
-using System.Text.RegularExpressions;
+using SQLiteBridge;
 
 namespace System.Data.OleDb
 {
-    public sealed class OleDbConnection : DbConnection
+    public sealed class OleDbConnection : BridgeConnection
     {
-        private string connectionString = string.Empty;
-        private ConnectionState excelState = ConnectionState.Closed;
-
-        internal SQLiteConnection Inner;
+        private bool excelOpen;
 
         /// <summary>The sheets of an open Excel workbook; null for a Jet database.</summary>
         internal DataSet Workbook;
@@ -27,64 +25,42 @@ namespace System.Data.OleDb
             ConnectionString = connectionString;
         }
 
-        public override string ConnectionString
-        {
-            get { return connectionString; }
-            set { connectionString = value ?? string.Empty; }
-        }
-
-        internal string Setting(string key)
-        {
-            Match m = Regex.Match(connectionString, @"(?:^|;)\s*" + key + @"\s*=\s*(""[^""]*""|[^;]*)", RegexOptions.IgnoreCase);
-            return m.Success ? m.Groups[1].Value.Trim().Trim('"') : string.Empty;
-        }
-
         public string Provider { get { return Setting("Provider"); } }
 
         public override string DataSource { get { return Setting("Data Source"); } }
-
-        public override string Database { get { return string.Empty; } }
 
         public override string ServerVersion { get { return "04.00.0000"; } }
 
         public override ConnectionState State
         {
-            get { return Inner != null ? Inner.State : excelState; }
-        }
-
-        public override void ChangeDatabase(string databaseName)
-        {
-            throw new NotSupportedException();
+            get { return excelOpen ? ConnectionState.Open : base.State; }
         }
 
         public override void Open()
         {
-            if (State == ConnectionState.Open)
-                throw new InvalidOperationException("The connection is already open.");
             string file = Path.GetFullPath(DataSource);
             if (Provider.StartsWith("Microsoft.ACE", StringComparison.OrdinalIgnoreCase) && Setting("Extended Properties").IndexOf("Excel", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 Workbook = OleDbExcel.Read(file, Setting("Extended Properties"));
-                excelState = ConnectionState.Open;
+                excelOpen = true;
                 return;
             }
+            string schema = Path.ChangeExtension(file, ".sql");
             bool made = !File.Exists(file);
-            if (made && !File.Exists(Path.ChangeExtension(file, ".sql")))
+            if (made && !File.Exists(schema))
                 throw new OleDbException("Could not find file '" + file + "'.");
-            Inner = new SQLiteConnection("Data Source=" + file);
-            Inner.Open();
+            OpenFile(file);
             if (made)
             {
-                using (SQLiteCommand schema = new SQLiteCommand(File.ReadAllText(Path.ChangeExtension(file, ".sql")), Inner))
-                    schema.ExecuteNonQuery();
+                using (SQLiteCommand command = new SQLiteCommand(File.ReadAllText(schema), Inner))
+                    command.ExecuteNonQuery();
             }
         }
 
         public override void Close()
         {
-            if (Inner != null)
-                Inner.Close();
-            excelState = ConnectionState.Closed;
+            base.Close();
+            excelOpen = false;
         }
 
         public new OleDbTransaction BeginTransaction()
@@ -92,11 +68,9 @@ namespace System.Data.OleDb
             return (OleDbTransaction)BeginDbTransaction(IsolationLevel.Unspecified);
         }
 
-        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
+        protected override DbTransaction CreateTransaction(SQLiteTransaction inner)
         {
-            if (State != ConnectionState.Open || Inner == null)
-                throw new InvalidOperationException("The connection is not open.");
-            return new OleDbTransaction(this, Inner.BeginTransaction());
+            return new OleDbTransaction(this, inner);
         }
 
         protected override DbCommand CreateDbCommand()
@@ -129,36 +103,13 @@ namespace System.Data.OleDb
             }
             return table;
         }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && Inner != null)
-                Inner.Dispose();
-            base.Dispose(disposing);
-        }
     }
 
-    public sealed class OleDbTransaction : DbTransaction
+    public sealed class OleDbTransaction : BridgeTransaction
     {
-        private readonly OleDbConnection connection;
+        internal OleDbTransaction(OleDbConnection connection, SQLiteTransaction inner) : base(connection, inner) { }
 
-        internal readonly SQLiteTransaction Inner;
-
-        internal OleDbTransaction(OleDbConnection connection, SQLiteTransaction inner)
-        {
-            this.connection = connection;
-            Inner = inner;
-        }
-
-        public new OleDbConnection Connection { get { return connection; } }
-
-        protected override DbConnection DbConnection { get { return connection; } }
-
-        public override IsolationLevel IsolationLevel { get { return Inner.IsolationLevel; } }
-
-        public override void Commit() { Inner.Commit(); }
-
-        public override void Rollback() { Inner.Rollback(); }
+        public new OleDbConnection Connection { get { return (OleDbConnection)DbConnection; } }
     }
 
     public sealed class OleDbException : DbException

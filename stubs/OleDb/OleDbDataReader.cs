@@ -11,7 +11,7 @@ namespace System.Data.OleDb
         internal OleDbDataReader(DbDataReader inner) : base(inner) { }
     }
 
-    public sealed class OleDbDataAdapter : DbDataAdapter
+    public sealed class OleDbDataAdapter : BridgeDataAdapter
     {
         public OleDbDataAdapter() { }
 
@@ -24,48 +24,18 @@ namespace System.Data.OleDb
             get { return (OleDbCommand)base.SelectCommand; }
             set { base.SelectCommand = value; }
         }
-
-        public event EventHandler<RowUpdatingEventArgs> RowUpdating;
-
-        protected override void OnRowUpdating(RowUpdatingEventArgs value)
-        {
-            if (RowUpdating != null)
-                RowUpdating(this, value);
-        }
     }
 
     /// <summary>
     /// Makes the adapter's insert, update and delete commands from its select, with ?
     /// placeholders.
     /// </summary>
-    public sealed class OleDbCommandBuilder : DbCommandBuilder
+    public sealed class OleDbCommandBuilder : BridgeCommandBuilder
     {
-        public OleDbCommandBuilder() { QuotePrefix = "["; QuoteSuffix = "]"; }
+        public OleDbCommandBuilder() { }
 
-        public OleDbCommandBuilder(OleDbDataAdapter adapter) : this() { DataAdapter = adapter; }
-
-        protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { }
-
-        protected override string GetParameterName(int parameterOrdinal) { return "p" + parameterOrdinal; }
-
-        protected override string GetParameterName(string parameterName) { return parameterName; }
+        public OleDbCommandBuilder(OleDbDataAdapter adapter) { DataAdapter = adapter; }
 
         protected override string GetParameterPlaceholder(int parameterOrdinal) { return "?"; }
-
-        private EventHandler<RowUpdatingEventArgs> handler;
-
-        /// <summary>
-        /// Called with the adapter being set (subscribe) and with the one being let go, which is
-        /// still DataAdapter then (unsubscribe).
-        /// </summary>
-        protected override void SetRowUpdatingHandler(DbDataAdapter adapter)
-        {
-            if (handler == null)
-                handler = (sender, e) => RowUpdatingHandler(e);
-            if (adapter == DataAdapter)
-                ((OleDbDataAdapter)adapter).RowUpdating -= handler;
-            else
-                ((OleDbDataAdapter)adapter).RowUpdating += handler;
-        }
     }
 }

@@ -1,6 +1,7 @@
-// The part that the SQLite-backed stand-ins (stubs/OleDb, stubs/SqlClient) share: a reader that
-// hands each call to SQLite's reader, a parameter collection, and the rewriting of their SQL
-// for SQLite. Compiled with them, off Windows only.
+// The part that the SQLite-backed stand-ins (stubs/OleDb, stubs/SqlClient) share: connection,
+// transaction, command, adapter and command builder on SQLite, a reader that hands each call to
+// SQLite's reader, a parameter collection, and the rewriting of their SQL for SQLite. Compiled
+// with them, off Windows only.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,6 +91,201 @@ namespace SQLiteBridge
             while (limits.Count > 0)
                 result.Append(limits.Pop().Value);
             return result.ToString();
+        }
+    }
+
+    public abstract class BridgeConnection : DbConnection
+    {
+        private string connectionString = string.Empty;
+
+        internal SQLiteConnection Inner;
+
+        public override string ConnectionString
+        {
+            get { return connectionString; }
+            set { connectionString = value ?? string.Empty; }
+        }
+
+        /// <summary>The value of one key of the connection string, quotes taken off.</summary>
+        internal string Setting(string key)
+        {
+            Match m = Regex.Match(connectionString, @"(?:^|;)\s*" + key + @"\s*=\s*(""[^""]*""|[^;]*)", RegexOptions.IgnoreCase);
+            return m.Success ? m.Groups[1].Value.Trim().Trim('"') : string.Empty;
+        }
+
+        public override string Database { get { return string.Empty; } }
+
+        public override ConnectionState State
+        {
+            get { return Inner != null ? Inner.State : ConnectionState.Closed; }
+        }
+
+        public override void ChangeDatabase(string databaseName)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected void OpenFile(string file)
+        {
+            if (State == ConnectionState.Open)
+                throw new InvalidOperationException("The connection is already open.");
+            Inner = new SQLiteConnection("Data Source=" + file);
+            Inner.Open();
+        }
+
+        public override void Close()
+        {
+            if (Inner != null)
+                Inner.Close();
+        }
+
+        protected abstract DbTransaction CreateTransaction(SQLiteTransaction inner);
+
+        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
+        {
+            if (Inner == null || Inner.State != ConnectionState.Open)
+                throw new InvalidOperationException("The connection is not open.");
+            return CreateTransaction(Inner.BeginTransaction());
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Inner != null)
+                Inner.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+
+    public abstract class BridgeTransaction : DbTransaction
+    {
+        private readonly DbConnection connection;
+
+        internal readonly SQLiteTransaction Inner;
+
+        protected BridgeTransaction(DbConnection connection, SQLiteTransaction inner)
+        {
+            this.connection = connection;
+            Inner = inner;
+        }
+
+        protected override DbConnection DbConnection { get { return connection; } }
+
+        public override IsolationLevel IsolationLevel { get { return Inner.IsolationLevel; } }
+
+        public override void Commit() { Inner.Commit(); }
+
+        public override void Rollback() { Inner.Rollback(); }
+    }
+
+    /// <summary>
+    /// The command text runs as SQL whatever CommandType says, since SQLite has no stored
+    /// procedures.
+    /// </summary>
+    public abstract class BridgeCommand : DbCommand
+    {
+        private BridgeConnection connection;
+        private BridgeTransaction transaction;
+
+        protected BridgeCommand() { CommandType = CommandType.Text; }
+
+        /// <summary>Whether placeholders are bound by position (OLE DB) or by name.</summary>
+        protected abstract bool Positional { get; }
+
+        public override string CommandText { get; set; }
+
+        public override int CommandTimeout { get; set; }
+
+        public override CommandType CommandType { get; set; }
+
+        public override bool DesignTimeVisible { get; set; }
+
+        public override UpdateRowSource UpdatedRowSource { get; set; }
+
+        protected override DbConnection DbConnection
+        {
+            get { return connection; }
+            set { connection = (BridgeConnection)value; }
+        }
+
+        protected override DbTransaction DbTransaction
+        {
+            get { return transaction; }
+            set { transaction = (BridgeTransaction)value; }
+        }
+
+        public override void Cancel() { }
+
+        public override void Prepare() { }
+
+        public override int ExecuteNonQuery()
+        {
+            using (SQLiteCommand command = Build())
+            {
+                int result = command.ExecuteNonQuery();
+                AfterWrite(command);
+                return result;
+            }
+        }
+
+        /// <summary>Runs after each statement that ExecuteNonQuery ran, inside its transaction.</summary>
+        protected virtual void AfterWrite(SQLiteCommand command) { }
+
+        public override object ExecuteScalar()
+        {
+            using (DbDataReader reader = ExecuteDbDataReader(CommandBehavior.Default))
+                return reader.Read() ? reader.GetValue(0) : null;
+        }
+
+        protected SQLiteCommand Build()
+        {
+            if (connection == null || connection.State != ConnectionState.Open)
+                throw new InvalidOperationException("ExecuteReader requires an open and available Connection.");
+            SQLiteCommand command = new SQLiteCommand(BridgeSql.ToSQLite(CommandText, Positional), connection.Inner);
+            if (transaction != null)
+                command.Transaction = transaction.Inner;
+            BridgeSql.Bind(command, Parameters, Positional);
+            return command;
+        }
+    }
+
+    public abstract class BridgeDataAdapter : DbDataAdapter
+    {
+        public event EventHandler<RowUpdatingEventArgs> RowUpdating;
+
+        protected override void OnRowUpdating(RowUpdatingEventArgs value)
+        {
+            if (RowUpdating != null)
+                RowUpdating(this, value);
+        }
+    }
+
+    /// <summary>
+    /// Makes the adapter's insert, update and delete commands from its select.
+    /// </summary>
+    public abstract class BridgeCommandBuilder : DbCommandBuilder
+    {
+        private EventHandler<RowUpdatingEventArgs> handler;
+
+        protected BridgeCommandBuilder() { QuotePrefix = "["; QuoteSuffix = "]"; }
+
+        protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { }
+
+        protected override string GetParameterName(int parameterOrdinal) { return "@p" + parameterOrdinal; }
+
+        protected override string GetParameterName(string parameterName) { return "@" + parameterName; }
+
+        /// <summary>
+        /// Called with the adapter being set (subscribe) and with the one being let go, which is
+        /// still DataAdapter then (unsubscribe).
+        /// </summary>
+        protected override void SetRowUpdatingHandler(DbDataAdapter adapter)
+        {
+            if (handler == null)
+                handler = (sender, e) => RowUpdatingHandler(e);
+            if (adapter == DataAdapter)
+                ((BridgeDataAdapter)adapter).RowUpdating -= handler;
+            else
+                ((BridgeDataAdapter)adapter).RowUpdating += handler;
         }
     }
 

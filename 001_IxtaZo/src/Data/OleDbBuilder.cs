@@ -17,7 +17,7 @@ namespace IxtaZo.Data
         {
             sqlPage =
                   string.Format(
-                      "SELECT * FROM (SELECT TOP {0} * FROM (SELECT TOP {1} $SELECT $OrderBy) as v $_OrderBy) as vv $OrderBy"
+                      "SELECT * FROM (SELECT TOP {0} * FROM (SELECT TOP {1} $_SELECT $OrderBy) as v $_OrderBy) as vv $OrderBy"
                       , pageSize, pageSize * pageIndex);
 
             return this;
@@ -29,7 +29,7 @@ namespace IxtaZo.Data
         /// </summary>
         public new IBuilder<T> Top(int n)
         {
-            sqlTop = string.Format(" LIMIT {0}", n);
+            sqlTop = string.Format("TOP {0} ", n);
             return this;
         }
 

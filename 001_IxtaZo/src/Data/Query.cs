@@ -179,21 +179,22 @@ namespace IxtaZo.Data
         }
 
         /// <summary>
-        /// Builds the WHERE clause first, then the SET list from pars.
+        /// Builds the SET list from pars first, then the WHERE clause, so the parameters come in
+        /// the order of the statement, as a provider that binds by position needs.
         /// </summary>
         public int Update(Expression<Func<T, bool>> predicate, Expression<Func<T, object>> pars)
         {
             this.SqlBuilder.Type = SqlType.Update;
-            SqlBuilder = SqlBuilder.BuildWhere(predicate);
             SqlBuilder = SqlBuilder.BuildUpdate(pars);
+            SqlBuilder = SqlBuilder.BuildWhere(predicate);
             return this.ExecuteNonQuery();
         }
 
         public int Update(Expression<Func<T, bool>> predicate, T item)
         {
             SqlBuilder.Type = SqlType.Update;
-            SqlBuilder = SqlBuilder.BuildWhere(predicate);
             SqlBuilder = SqlBuilder.BuildUpdate(item);
+            SqlBuilder = SqlBuilder.BuildWhere(predicate);
             return this.ExecuteNonQuery();
         }
 

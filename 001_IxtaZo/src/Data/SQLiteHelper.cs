@@ -40,8 +40,8 @@ namespace IxtaZo.Data
 		}
 
 		/// <summary>
-		/// Picks the command type from the text alone. Any '@' means parameterized SQL text; text
-		/// without '@' is sent as CommandType.StoredProcedure, even when it is plain SQL.
+		/// SQLite has no stored procedures, and its command takes only CommandType.Text, so the
+		/// text runs as SQL with or without '@'.
 		/// </summary>
 		private SQLiteCommand BuilderQueryCommandStorPro(string storedProcName, params SQLiteParameter[] parameters)
 		{
@@ -54,7 +54,7 @@ namespace IxtaZo.Data
 			else
 			{
 				command = new SQLiteCommand(storedProcName, Connection);
-				command.CommandType = CommandType.StoredProcedure;
+				command.CommandType = CommandType.Text;
 			}
 
 			// A null array adds nothing. Parameter objects are added as given, so one instance
@@ -93,7 +93,7 @@ namespace IxtaZo.Data
 		public int ReExNum(string storedProcName, params SQLiteParameter[] parameters)
 		{
 			// Runs in its own transaction and always closes the connection. Returns -1 on any
-			// failure. For text without '@' it returns 1 rather than the affected-row count.
+			// failure, else the affected-row count.
 			int reInt = 0;
 			if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
 			SQLiteTransaction Transaction = Connection.BeginTransaction();
@@ -103,15 +103,7 @@ namespace IxtaZo.Data
 				command.Transaction = Transaction;
 				reInt = command.ExecuteNonQuery();
 				Transaction.Commit();
-				// The StoredProcedure type here only means the text had no '@'.
-				if (command.CommandType == CommandType.StoredProcedure)
-				{
-					return 1;
-				}
-				else
-				{
-					return reInt;
-				}
+				return reInt;
 			}
 			catch
 			{
@@ -381,10 +373,13 @@ namespace IxtaZo.Data
 			try
 			{
 				SQLiteCommand command = new SQLiteCommand(strSQLite, Connection);
-				SQLiteDataReader sdr = command.ExecuteReader();
-				if (sdr.Read())
+				// The reader is closed before the connection, or SQLite keeps the file locked.
+				using (SQLiteDataReader sdr = command.ExecuteReader())
 				{
-					recount = int.Parse(sdr.GetValue(0).ToString());
+					if (sdr.Read())
+					{
+						recount = int.Parse(sdr.GetValue(0).ToString());
+					}
 				}
 				return recount;
 			}
@@ -413,13 +408,16 @@ namespace IxtaZo.Data
 			try
 			{
 				SQLiteCommand command = BuilderQueryCommandStorPro(storedProcName, parameters);
-				SQLiteDataReader sdr = command.ExecuteReader();
-				if (sdr.Read())
+				// The reader is closed before the connection, or SQLite keeps the file locked.
+				using (SQLiteDataReader sdr = command.ExecuteReader())
 				{
-					// The value is converted with int.Parse, so "12" gives 12 and "12.5" throws,
-					// which ends in 0.
-					string str = sdr.GetValue(0).ToString();
-					recount = int.Parse(sdr.GetValue(0).ToString());
+					if (sdr.Read())
+					{
+						// The value is converted with int.Parse, so "12" gives 12 and "12.5" throws,
+						// which ends in 0.
+						string str = sdr.GetValue(0).ToString();
+						recount = int.Parse(sdr.GetValue(0).ToString());
+					}
 				}
 				return recount;
 			}

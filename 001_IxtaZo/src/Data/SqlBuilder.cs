@@ -251,9 +251,9 @@ namespace IxtaZo.Data
                             // For list.Contains(x.Field) the column comes from the argument, while
                             // the values come from the list expression.
                             field = ((MemberExpression)expression2.Arguments[0]).Member.Name;
-                            // Only List<int>, matched by its full assembly-qualified name, is
-                            // treated as integers; every other List is cast to List<string>.
-                            if (expression3.Type.FullName == "System.Collections.Generic.List`1[[System.Int32, mscorlib, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089]]")
+                            // Only List<int> is treated as integers; every other List is cast to
+                            // List<string>.
+                            if (expression3.Type == typeof(List<int>))
                             {
                                 List<int> list = (List<int>)expression3.Compile();
                                 buildSql = BuildIn<int>(list, field);

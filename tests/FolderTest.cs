@@ -9,21 +9,37 @@ using System.Windows.Forms;
 namespace Tests
 {
     /// <summary>
-    /// Runs PerFinMan's windows in a folder of their own, where dbAF makes
-    /// PersonalMoneyManager.mdb from the schema script, and reaches their controls as the
-    /// Designer names them.
+    /// Runs each test in a working folder of its own, removed afterwards.
     /// </summary>
-    public abstract class FormTest : IDisposable
+    public abstract class FolderTest : IDisposable
     {
         private readonly string oldFolder = Environment.CurrentDirectory;
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "ixtazo-" + Guid.NewGuid().ToString("N"));
+
+        protected FolderTest()
+        {
+            Directory.CreateDirectory(Folder);
+            Environment.CurrentDirectory = Folder;
+        }
+
+        public virtual void Dispose()
+        {
+            Environment.CurrentDirectory = oldFolder;
+            Directory.Delete(Folder, true);
+        }
+    }
+
+    /// <summary>
+    /// Runs PerFinMan's windows where dbAF makes PersonalMoneyManager.mdb from the schema script,
+    /// and reaches their controls as the Designer names them.
+    /// </summary>
+    public abstract class FormTest : FolderTest
+    {
         private readonly List<Form> forms = new List<Form>();
-        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "perfinman-" + Guid.NewGuid().ToString("N"));
 
         protected FormTest()
         {
-            Directory.CreateDirectory(Folder);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PersonalMoneyManager.sql"), Path.Combine(Folder, "PersonalMoneyManager.sql"));
-            Environment.CurrentDirectory = Folder;
         }
 
         protected T Open<T>() where T : Form, new()
@@ -80,12 +96,11 @@ namespace Tests
             return text;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             foreach (Form form in forms)
                 form.Dispose();
-            Environment.CurrentDirectory = oldFolder;
-            Directory.Delete(Folder, true);
+            base.Dispose();
         }
     }
 }
