@@ -54,7 +54,7 @@ namespace System.Data.OleDb
         {
             if (Connection != null && Connection.Workbook != null)
                 return new OleDbDataReader(OleDbExcel.Select(Connection.Workbook, CommandText).CreateDataReader());
-            return new OleDbDataReader(Build().ExecuteReader(behavior));
+            return new OleDbDataReader(Run(behavior));
         }
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)

@@ -7,6 +7,7 @@
 using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using SQLiteBridge;
 
 namespace System.Data.OleDb
@@ -80,7 +81,7 @@ namespace System.Data.OleDb
 
         /// <summary>
         /// Only OleDbSchemaGuid.Tables: TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME (the third column),
-        /// TABLE_TYPE; an Excel sheet is listed as its name followed by '$'.
+        /// TABLE_TYPE, sorted by name; an Excel sheet is listed as its name followed by '$'.
         /// </summary>
         public DataTable GetOleDbSchemaTable(Guid schema, object[] restrictions)
         {
@@ -91,7 +92,7 @@ namespace System.Data.OleDb
                 table.Columns.Add(column);
             if (Workbook != null)
             {
-                foreach (DataTable sheet in Workbook.Tables)
+                foreach (DataTable sheet in Workbook.Tables.Cast<DataTable>().OrderBy(t => t.TableName, StringComparer.OrdinalIgnoreCase))
                     table.Rows.Add(null, null, sheet.TableName + "$", "TABLE");
                 return table;
             }

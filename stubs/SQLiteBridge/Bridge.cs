@@ -100,6 +100,9 @@ namespace SQLiteBridge
 
         internal SQLiteConnection Inner;
 
+        /// <summary>Readers still open on this connection; closing the connection closes them.</summary>
+        internal readonly List<DbDataReader> Readers = new List<DbDataReader>();
+
         public override string ConnectionString
         {
             get { return connectionString; }
@@ -135,6 +138,9 @@ namespace SQLiteBridge
 
         public override void Close()
         {
+            foreach (DbDataReader reader in Readers)
+                reader.Close();
+            Readers.Clear();
             if (Inner != null)
                 Inner.Close();
         }
@@ -234,6 +240,20 @@ namespace SQLiteBridge
         {
             using (DbDataReader reader = ExecuteDbDataReader(CommandBehavior.Default))
                 return reader.Read() ? reader.GetValue(0) : null;
+        }
+
+        /// <summary>
+        /// The SQLite command is disposed at once: SQLite then disposes it when the reader
+        /// closes, so no statement outlives the reader and holds the file locked.
+        /// </summary>
+        protected DbDataReader Run(CommandBehavior behavior)
+        {
+            using (SQLiteCommand command = Build())
+            {
+                DbDataReader reader = command.ExecuteReader(behavior);
+                connection.Readers.Add(reader);
+                return reader;
+            }
         }
 
         protected SQLiteCommand Build()

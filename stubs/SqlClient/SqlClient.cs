@@ -96,7 +96,7 @@ namespace System.Data.SqlClient
 
         public new SqlDataReader ExecuteReader(CommandBehavior behavior)
         {
-            return new SqlDataReader(Build().ExecuteReader(behavior));
+            return new SqlDataReader(Run(behavior));
         }
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
