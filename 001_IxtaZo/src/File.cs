@@ -26,12 +26,13 @@ namespace IxtaZo {
         /// <param name="sourceDirName"></param>
         /// <param name="destDirName"></param>
         public static void CopyFolder(string sourceDirName, string destDirName) {
-            if (sourceDirName.Substring(sourceDirName.Length - 1) != "\\") {
-                sourceDirName += "\\";//如果源文件夹路径结尾没有"\",则加上"\"
+            string separator = System.IO.Path.DirectorySeparatorChar.ToString();
+            if (sourceDirName.Substring(sourceDirName.Length - 1) != separator) {
+                sourceDirName += separator;//如果源文件夹路径结尾没有"\",则加上"\"
             }
 
-            if (destDirName.Substring(destDirName.Length - 1) != "\\") {
-                destDirName += "\\";//如果目标文件夹路径结尾没有"\",则加上"\"
+            if (destDirName.Substring(destDirName.Length - 1) != separator) {
+                destDirName += separator;//如果目标文件夹路径结尾没有"\",则加上"\"
             }
 
             if (Directory.Exists(sourceDirName)) {
@@ -46,7 +47,7 @@ namespace IxtaZo {
                 }
                 //递归进入源文件夹的子文件夹进行拷贝
                 foreach (string dir in Directory.GetDirectories(sourceDirName)) {
-                    CopyFolder(dir, destDirName + dir.Substring(dir.LastIndexOf("\\") + 1));
+                    CopyFolder(dir, destDirName + System.IO.Path.GetFileName(dir));
                 }
             }
         }
@@ -95,10 +96,11 @@ namespace IxtaZo {
 
             string fileExName = string.Empty;
             string webPath;
+            string separator = System.IO.Path.DirectorySeparatorChar.ToString();
             if (fileName == null) {
                 fileExName = string.Format("{0}.{1}", DateTime.Now.ToString("HHmmss"), GetExtName(webResponse.ContentType));
-                webPath = string.Format("{0}\\", DateTime.Now.ToString("yyyyMM/dd").Replace("/", "\\"));
-                folder = string.Format("{0}{1}", folder.EndsWith("\\") ? folder : folder + "\\", webPath);
+                webPath = string.Format("{0}{1}", DateTime.Now.ToString("yyyyMM/dd").Replace("/", separator), separator);
+                folder = string.Format("{0}{1}", folder.EndsWith(separator) ? folder : folder + separator, webPath);
                 filePath = webPath + fileExName;
             }
             else {
@@ -216,7 +218,7 @@ namespace IxtaZo {
         /// <summary>文件(夹)名</summary>
         public string Name {
             get {
-                string[] arr = Path.Split(new char[] { '\\' });
+                string[] arr = Path.Split(new char[] { '\\', '/' });
                 return arr[arr.Length - 1];
             }
         }

@@ -194,7 +194,8 @@ namespace IxtaZo.Net {
             }
 
             log += cmd == Base64Encode(Password) + Environment.NewLine ? "******" + Environment.NewLine : cmd;
-            byte[] bytes = Encoding.Default.GetBytes(cmd);
+            // SMTP ends every line with CRLF, whatever Environment.NewLine is on this system.
+            byte[] bytes = Encoding.Default.GetBytes(cmd.Replace("\r\n", "\n").Replace("\n", "\r\n"));
             try {
                 stream.Write(bytes, 0, bytes.Length);
                 return true;
@@ -306,8 +307,8 @@ namespace IxtaZo.Net {
 
             foreach (string _att in msg.Attachments) {
                 mailMsg.AppendLine(string.Format("--{0}", splitA));
-                mailMsg.AppendLine(string.Format("Content-Type: application/octet-stream;  name=\"=?{0}?B?{1}?=\"", Charset.ToUpper(), Base64Encode(_att.Substring(_att.LastIndexOf("\\") + 1))));
-                mailMsg.AppendLine(string.Format("Content-Disposition: attachment;filename=\"=?{0}?B?{1}?=\"", Charset.ToUpper(), Base64Encode(_att.Substring(_att.LastIndexOf("\\") + 1))));
+                mailMsg.AppendLine(string.Format("Content-Type: application/octet-stream;  name=\"=?{0}?B?{1}?=\"", Charset.ToUpper(), Base64Encode(_att.Substring(_att.LastIndexOfAny(new[] { '\\', '/' }) + 1))));
+                mailMsg.AppendLine(string.Format("Content-Disposition: attachment;filename=\"=?{0}?B?{1}?=\"", Charset.ToUpper(), Base64Encode(_att.Substring(_att.LastIndexOfAny(new[] { '\\', '/' }) + 1))));
                 mailMsg.AppendLine("Content-Transfer-Encoding: base64");
                 mailMsg.AppendLine();
                 mailMsg.AppendLine(string.Format("{0}", GetAttachmentStream(_att)));
