@@ -24,11 +24,13 @@ namespace IxtaZo
             return result;
         }
 
+        /// <summary>
+        /// Null or unparsable text gives 1900-01-01, as the object form does.
+        /// </summary>
         public static DateTime ToDateTime(string s)
         {
-            DateTime result = new DateTime(1900, 1, 1);
-            DateTime.TryParse(s, out result);
-            return result;
+            DateTime result;
+            return DateTime.TryParse(s, out result) ? result : new DateTime(1900, 1, 1);
         }
 
         public static bool ToBool(string s)
