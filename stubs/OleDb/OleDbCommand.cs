@@ -123,7 +123,7 @@ namespace System.Data.OleDb
         LongVarWChar = 203, VarBinary = 204, LongVarBinary = 205
     }
 
-    public sealed class OleDbParameter : DbParameter
+    public sealed class OleDbParameter : BridgeParameter
     {
         private static readonly Dictionary<OleDbType, DbType> dbTypes = new Dictionary<OleDbType, DbType>
         {
@@ -137,7 +137,7 @@ namespace System.Data.OleDb
 
         private OleDbType oleDbType = OleDbType.VarWChar;
 
-        public OleDbParameter() { Direction = ParameterDirection.Input; SourceVersion = DataRowVersion.Current; }
+        public OleDbParameter() { }
 
         public OleDbParameter(string name, object value) : this() { ParameterName = name; Value = value; }
 
@@ -166,22 +166,6 @@ namespace System.Data.OleDb
             get { DbType type; return dbTypes.TryGetValue(oleDbType, out type) ? type : DbType.String; }
             set { oleDbType = dbTypes.Where(p => p.Value == value).Select(p => p.Key).DefaultIfEmpty(OleDbType.VarWChar).First(); }
         }
-
-        public override ParameterDirection Direction { get; set; }
-
-        public override bool IsNullable { get; set; }
-
-        public override string ParameterName { get; set; }
-
-        public override int Size { get; set; }
-
-        public override string SourceColumn { get; set; }
-
-        public override bool SourceColumnNullMapping { get; set; }
-
-        public override DataRowVersion SourceVersion { get; set; }
-
-        public override object Value { get; set; }
 
         public override void ResetDbType() { oleDbType = OleDbType.VarWChar; }
     }

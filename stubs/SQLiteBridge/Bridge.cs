@@ -1,7 +1,7 @@
 // The part that the SQLite-backed stand-ins (stubs/OleDb, stubs/SqlClient) share: connection,
 // transaction, command, adapter and command builder on SQLite, a reader that hands each call to
-// SQLite's reader, a parameter collection, and the rewriting of their SQL for SQLite. Compiled
-// with them, off Windows only.
+// SQLite's reader, a parameter and its collection, and the rewriting of their SQL for SQLite.
+// Compiled with them, off Windows only.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -380,6 +380,35 @@ namespace SQLiteBridge
         public override bool NextResult() { return inner.NextResult(); }
 
         public override bool Read() { return inner.Read(); }
+    }
+
+    /// <summary>
+    /// What every parameter holds besides its provider's type: an input parameter for the
+    /// current row version until told otherwise.
+    /// </summary>
+    public abstract class BridgeParameter : DbParameter
+    {
+        protected BridgeParameter()
+        {
+            Direction = ParameterDirection.Input;
+            SourceVersion = DataRowVersion.Current;
+        }
+
+        public override ParameterDirection Direction { get; set; }
+
+        public override bool IsNullable { get; set; }
+
+        public override string ParameterName { get; set; }
+
+        public override int Size { get; set; }
+
+        public override string SourceColumn { get; set; }
+
+        public override bool SourceColumnNullMapping { get; set; }
+
+        public override DataRowVersion SourceVersion { get; set; }
+
+        public override object Value { get; set; }
     }
 
     public abstract class BridgeParameterCollection<T> : DbParameterCollection where T : DbParameter

@@ -105,9 +105,9 @@ namespace System.Data.SqlClient
         }
     }
 
-    public sealed class SqlParameter : DbParameter
+    public sealed class SqlParameter : BridgeParameter
     {
-        public SqlParameter() { Direction = ParameterDirection.Input; SourceVersion = DataRowVersion.Current; DbType = DbType.String; }
+        public SqlParameter() { DbType = DbType.String; }
 
         public SqlParameter(string parameterName, object value) : this() { ParameterName = parameterName; Value = value; }
 
@@ -118,22 +118,6 @@ namespace System.Data.SqlClient
         public SqlDbType SqlDbType { get; set; }
 
         public override DbType DbType { get; set; }
-
-        public override ParameterDirection Direction { get; set; }
-
-        public override bool IsNullable { get; set; }
-
-        public override string ParameterName { get; set; }
-
-        public override int Size { get; set; }
-
-        public override string SourceColumn { get; set; }
-
-        public override bool SourceColumnNullMapping { get; set; }
-
-        public override DataRowVersion SourceVersion { get; set; }
-
-        public override object Value { get; set; }
 
         public override void ResetDbType() { DbType = DbType.String; }
     }
