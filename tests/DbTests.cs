@@ -146,8 +146,10 @@ namespace Tests
             Assert.Equal(40, Convert.ToInt32(db.Query<Person>().Max(p => p.Age).ExecuteScalar()));
             Assert.Equal(139, Convert.ToInt32(db.Query<Person>().Sum(p => p.Age).ExecuteScalar()));
             Assert.Equal(5, db.Query<Person>().Distinct(p => p.Name).ToDataSet().Tables[0].Rows.Count);
-            DataTable selected = db.Query<Person>().Select(p => new { col_Name = p.Name }).Where(p => p.Id == 1).ToDataSet().Tables[0];
-            Assert.Equal("Name", selected.Columns.Cast<DataColumn>().Single().ColumnName);
+            DataTable selected = db.Query<Person>().Select(p => new { p.Name, p.Age }).Where(p => p.Id == 1).ToDataSet().Tables[0];
+            Assert.Equal("Name,Age", string.Join(",", selected.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
+            Assert.Equal("Ann", selected.Rows.Cast<DataRow>().Single()["Name"]);
+            Assert.Equal(30, Convert.ToInt32(selected.Rows[0]["Age"]));
             using (IDataReader reader = db.Query<Person>().Where(p => p.Name == "Bob").ToDataReader())
             {
                 Assert.True(reader.Read());

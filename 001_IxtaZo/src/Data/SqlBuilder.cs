@@ -351,9 +351,7 @@ namespace IxtaZo.Data
             StringBuilder builder = new StringBuilder();
             foreach (MemberInfo info in members)
             {
-                // The first four characters of each member name are removed before it is used as
-                // the column name.
-                builder.AppendFormat("[{0}]{1}", info.Name.Remove(0,4), info.Equals(members.Last()) ? "" : ",");
+                builder.AppendFormat("[{0}]{1}", info.Name, info.Equals(members.Last()) ? "" : ",");
             }
             this.sqlField = builder.ToString();
             return (IBuilder<T>)this;   
