@@ -66,17 +66,21 @@ namespace Tests
             frmMainManager form = Enter(Open<frmMainManager>(), "12.5", "午饭", "餐饮", "2024-01-05");
             Enter(form, "30", "车票", "交通", "2024/1/6");
             Enter(form, "8", "晚饭", "餐饮", "");
+            // Typing the beginning of a category leaves no item selected.
+            Get<ComboBox>(form, "cbbType").SelectedIndex = -1;
+            Enter(form, "20", "夜宵", "餐", "");
 
-            Assert.Equal(new[] { "午饭", "晚饭", "车票" }, Names(form));
+            Assert.Equal(new[] { "午饭", "夜宵", "晚饭", "车票" }, Names(form));
             Assert.Equal("餐饮", Row(form, "午饭")["类别"]);
             Assert.Equal("交通", Row(form, "车票")["类别"]);
             Assert.Equal("餐饮", Row(form, "晚饭")["类别"]);
+            Assert.Equal("餐饮", Row(form, "夜宵")["类别"]);
             Assert.Equal(12.5m, Convert.ToDecimal(Row(form, "午饭")["金额"]));
             Assert.Equal(new DateTime(2024, 1, 5), Row(form, "午饭")["产生时间"]);
             Assert.Equal(DateTime.Today, ((DateTime)Row(form, "晚饭")["产生时间"]).Date);
             Assert.Equal(2, Get<ComboBox>(form, "cbbType").Items.Count);
             Assert.Equal("", Get<TextBox>(form, "txtName").Text);
-            Assert.Contains("标识：晚饭", Get<Label>(form, "lblLastInput").Text);
+            Assert.Contains("标识：夜宵 金额：20", Get<Label>(form, "lblLastInput").Text);
         }
 
         [Fact]
@@ -120,6 +124,7 @@ namespace Tests
             Set(form, "cbbType", "饮料");
             Click(form, "btnAdd");
             Assert.Equal("编辑成功！", Status(form));
+            Assert.Contains("类型：饮料 标识：午饭 金额：15", Get<Label>(form, "lblLastInput").Text);
             Assert.Equal("添加(&A)", Get<Button>(form, "btnAdd").Text);
             DataRow edited = Row(form, "午饭");
             Assert.Equal(15m, Convert.ToDecimal(edited["金额"]));
@@ -131,15 +136,25 @@ namespace Tests
             Assert.Equal(3, Rows(form).Rows.Count);
         }
 
+        /// <summary>
+        /// Mono's grid does not raise UserDeletingRow on the Delete key, so the test raises it for
+        /// the row as Windows' grid does.
+        /// </summary>
         [Fact]
-        public void ToolbarDeletesFromTheTableOnShow()
+        public void ToolbarAndDeleteKeyDeleteFromTheTableOnShow()
         {
             frmMainManager form = Enter(Open<frmMainManager>(), "100", "午饭", "餐饮", "2024-01-05");
             Click(form, "rbRevenue");
             Enter(form, "5000", "工资", "工资", "2024-01-05");
+            Enter(form, "200", "奖金", "工资", "2024-01-06");
             Select(form, "工资");
             Click(form, "tsbtnDelete");
             Assert.Equal("删除成功！", Status(form));
+            Click(form, "btnRefresh");
+            DataGridView grid = Get<DataGridView>(form, "dgvTotal");
+            DataGridViewRowCancelEventArgs e = new DataGridViewRowCancelEventArgs(grid.Rows[0]);
+            MethodInfo deleting = typeof(DataGridView).GetMethod("OnUserDeletingRow", BindingFlags.Instance | BindingFlags.NonPublic);
+            Answer(DialogResult.Yes, () => deleting.Invoke(grid, new object[] { e }));
             Click(form, "btnRefresh");
             Assert.Empty(Rows(form).Rows);
             Click(form, "rbExpenditure");
@@ -214,8 +229,10 @@ namespace Tests
             frmMainManager form = Open<frmMainManager>();
             for (int i = 0; i < 3; i++)
                 Enter(form, "1", "x", "类别" + i, "");
-            form.Activate();
-            form.GetType().GetMethod("frmMainManager_Activated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+            // No window manager raises Activated and Deactivate here, so the test raises them as
+            // Windows would.
+            Action<Form, string> raise = (f, name) => typeof(Form).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { EventArgs.Empty });
+            raise(form, "OnActivated");
             MethodInfo wndProc = typeof(Form).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
             Action<Keys> press = key =>
             {
@@ -234,7 +251,17 @@ namespace Tests
             Assert.Equal(2, Get<ComboBox>(form, "cbbType").SelectedIndex);
             press(Keys.D0);
             Assert.Equal(0, Get<ComboBox>(form, "cbbType").SelectedIndex);
+
+            // A second window takes the hot keys over once the first one is deactivated.
+            frmMainManager first = form;
+            form = Open<frmMainManager>();
+            raise(first, "OnDeactivate");
+            raise(form, "OnActivated");
+            Set(form, "txtHappenDate", "2024-12-31");
+            press(Keys.D);
+            Assert.Equal("2025-01-01", Get<TextBox>(form, "txtHappenDate").Text);
             form.Close();
+            first.Close();
         }
     }
 }

@@ -137,7 +137,8 @@ namespace PerFinMan
             }
             string text = cbbType.Text;
             // FindString matches on a prefix. -1 means no existing category starts with the typed
-            // text, so it is stored as a new category before the record is saved.
+            // text, so it is stored as a new category before the record is saved; otherwise the
+            // matching category is selected, since typed text selects no item.
             int index = cbbType.FindString(cbbType.Text);
             if (index == -1)
             {
@@ -154,6 +155,10 @@ namespace PerFinMan
                 // back makes SelectedValue point at the new category's RecordID before it is
                 // saved.
                 cbbType.Text = text;
+            }
+            else
+            {
+                cbbType.SelectedIndex = index;
             }
             if (dealRecordID == -1)
             {
@@ -241,7 +246,6 @@ namespace PerFinMan
                 // Resetting to -1 here is what makes the next click of btnAdd insert a new record
                 // instead of updating this one.
                 dealRecordID = -1;
-                ClearData();
             }
             else
             {
@@ -396,7 +400,7 @@ namespace PerFinMan
       MessageBoxDefaultButton.Button1);
             if (result == DialogResult.Yes)
             {
-                db.ExOleDb("delete * from " + frmMainManager.typeControl + " where RecordID=" + e.Row.Cells[0].Value.ToString());
+                db.ExOleDb("delete * from " + tableCur + " where RecordID=" + e.Row.Cells[0].Value.ToString());
             }
             else
             {
