@@ -19,6 +19,8 @@ namespace Tests
 
         public int Age { get; set; }
 
+        public int? Score { get; set; }
+
         [ExtentionProperty]
         public string Note { get; set; }
     }
@@ -41,7 +43,7 @@ namespace Tests
 
         private static Db Open(string provider)
         {
-            const string people = "create table People (Id integer primary key autoincrement, Name varchar(50), Age int)";
+            const string people = "create table People (Id integer primary key autoincrement, Name varchar(50), Age int, Score int)";
             Db db;
             switch (provider)
             {
@@ -108,6 +110,8 @@ namespace Tests
             {
                 DbTransaction tran = connection.BeginTransaction();
                 db.ExecuteNonQuery(tran, CommandType.Text, "delete from People where Name = 'Ann'");
+                // A failed command leaves the transaction's connection open for the caller.
+                Assert.ThrowsAny<DbException>(() => db.ExecuteNonQuery(tran, CommandType.Text, "insert into People (Id, Name) values (2, 'Dup')"));
                 tran.Commit();
             }
             Assert.Equal("Bob", db.ExecuteScalar("select Name from People"));
@@ -170,6 +174,12 @@ namespace Tests
                 query.DbTrans.Rollback();
             }
             Assert.Equal(3, db.Query<Person>().Count());
+
+            Assert.True(db.Query<Person>().Insert(new Person { Name = "Fay", Age = 25, Score = 9 }));
+            Assert.Equal(1, db.Query<Person>().Update(p => p.Name == "Cid", new Person { Name = "Cid", Age = 22, Score = 8 }));
+            Assert.Equal(new[] { "Dan", "Eve" }, Names(db.Query<Person>().Where(p => p.Score == null).OrderBy(p => p.Name).ToList()));
+            Assert.Equal(new[] { "Cid", "Fay" }, Names(db.Query<Person>().Where(p => p.Score != null).OrderBy(p => p.Name).ToList()));
+            Assert.Equal(9, db.Query<Person>().Where(p => p.Name == "Fay").ToList().Single().Score);
         }
 
         [Fact]
@@ -191,6 +201,12 @@ namespace Tests
             Assert.Equal(new object[] { "?Age0", 3, "?Id1", 4, "?Id2", 5 }, where.DbParameters.SelectMany(p => new[] { p.ParameterName, p.Value }).ToArray());
             Assert.Equal("SELECT * FROM [People] WHERE [Name] LIKE @Name0 ", query("System.Data.SQLite").Where(p => p.Name.Contains("a")).SqlBuilder.Sql);
             Assert.Equal("SELECT * FROM [People]", query("System.Data.SQLite").Where(p => 3 < p.Age).SqlBuilder.Sql.Trim());
+
+            IBuilder<Person> insert = query("System.Data.OleDb").SqlBuilder;
+            insert.Type = SqlType.Insert;
+            insert.BuildInsert(new Person { Name = "Ann", Age = 30 });
+            Assert.Equal("INSERT INTO [People] ([Name],[Age],[Score]) VALUES (?Name,?Age,?Score)", insert.Sql);
+            Assert.Equal("INSERT INTO [People] ([Name],[Age],[Score]) VALUES (?Name,?Age,?Score)", insert.Sql);
         }
     }
 }

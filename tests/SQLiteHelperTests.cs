@@ -80,7 +80,9 @@ namespace Tests
         public void FailuresRollBackAndReportTheirError()
         {
             Assert.Equal(-1, db.ReExNum("insert into People (Name, Age) values (@Name, @Age)", new SQLiteParameter("@Name", null), new SQLiteParameter("@Age", 1)));
-            Assert.Equal(0, db.ReExNum("insert into People (Name) values (null)"));
+            Assert.Equal(-1, db.ReExNum("insert into People (Name) values (null)"));
+            Assert.ThrowsAny<SQLiteException>(() => db.ExSQLite("update People set Name = null"));
+            Assert.ThrowsAny<SQLiteException>(() => db.ExSQLite("update People set Name = @Name", new SQLiteParameter("@Name", null)));
             string error;
             Assert.Equal(0, db.ReExNum("update People set Name = null", out error));
             Assert.Contains("NOT NULL", error);

@@ -1,6 +1,7 @@
 extern alias IxtaZoLib;
 using System;
 using System.Data;
+using System.Data.Common;
 using IxtaZo.Data;
 using Xunit;
 using SqlParameter = IxtaZoLib::System.Data.SqlClient.SqlParameter;
@@ -78,7 +79,9 @@ namespace Tests
         public void FailuresRollBackAndReportTheirError()
         {
             Assert.Equal(-1, db.ReExNum("insert into People (Name, Age) values (@Name, @Age)", new SqlParameter("@Name", DBNull.Value), new SqlParameter("@Age", 1)));
-            Assert.Equal(0, db.ReExNum("insert into People (Name) values (null)"));
+            Assert.Equal(-1, db.ReExNum("insert into People (Name) values (null)"));
+            Assert.ThrowsAny<DbException>(() => db.ExSQL("update People set Name = null"));
+            Assert.ThrowsAny<DbException>(() => db.ExSQL("update People set Name = @Name", new SqlParameter("@Name", DBNull.Value)));
             string error;
             Assert.Equal(0, db.ReExNum("update People set Name = null", out error));
             Assert.Contains("NOT NULL", error);

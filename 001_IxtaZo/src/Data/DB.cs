@@ -199,11 +199,11 @@ namespace IxtaZo.Data
                     return ds;
                 }
             }
-            catch (DbException ex)
+            catch (Exception ex)
             {
-                // This also closes a transaction's connection after a database error, which ends
-                // that transaction.
-                cmd.Connection.Close();
+                // A connection opened here is closed; a transaction's connection stays open, so
+                // the caller can still roll the transaction back.
+                if (tran == null && cmd.Connection != null) cmd.Connection.Close();
                 // Rethrowing with "throw ex" resets the stack trace to this method.
                 throw ex;
             }
@@ -242,9 +242,9 @@ namespace IxtaZo.Data
                 if (tran == null) cmd.Connection.Close();
                 return val;
             }
-            catch (DbException ex)
+            catch (Exception ex)
             {
-                cmd.Connection.Close();
+                if (tran == null && cmd.Connection != null) cmd.Connection.Close();
                 throw ex;
             }
             finally
@@ -285,9 +285,9 @@ namespace IxtaZo.Data
                 cmd.Parameters.Clear();
                 return rdr;
             }
-            catch (DbException ex)
+            catch (Exception ex)
             {
-                cmd.Connection.Close();
+                if (tran == null && cmd.Connection != null) cmd.Connection.Close();
                 throw ex;
             }
             finally
@@ -330,9 +330,9 @@ namespace IxtaZo.Data
                 if (tran == null) cmd.Connection.Close();
                 return rst;
             }
-            catch (DbException ex)
+            catch (Exception ex)
             {
-                cmd.Connection.Close();
+                if (tran == null && cmd.Connection != null) cmd.Connection.Close();
                 throw ex;
             }
             finally

@@ -124,8 +124,7 @@ namespace IxtaZo.Data
         /// <returns></returns>
 		public int ReExNum(string strSQLite)
 		{
-			// Failure returns 0, the same value as a statement that touched no rows. Callers
-			// cannot tell the two apart.
+			// Returns -1 on failure, as the parameter overload does, else the affected-row count.
 			int reInt = 0;
 			if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
 			SQLiteTransaction Transaction = Connection.BeginTransaction();
@@ -139,7 +138,7 @@ namespace IxtaZo.Data
 			{
 				Transaction.Rollback();
 				Connection.Close();
-				return reInt;
+				return -1;
 			}
 			finally
 			{
@@ -220,7 +219,7 @@ namespace IxtaZo.Data
 			try
 			{
 				// The command is built before the connection is opened. A failure inside the try
-				// returns null and leaves the connection state as it was.
+				// closes the connection and returns null.
 				SQLiteDataReader reSDR;
 				SQLiteCommand command = BuilderQueryCommandStorPro(storedProcName, parameters);
 				if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
@@ -229,6 +228,7 @@ namespace IxtaZo.Data
 			}
 			catch
 			{
+				Connection.Close();
 				return null;
 			}
 
@@ -309,8 +309,7 @@ namespace IxtaZo.Data
         /// <param name="strSQLite"></param>
 		public void ExSQLite(string strSQLite)
 		{
-			// Errors are swallowed and the transaction is rolled back. The caller gets no sign
-			// that the statement failed.
+			// On an error the transaction is rolled back and the error goes on to the caller.
 			if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
 			SQLiteTransaction Transaction = Connection.BeginTransaction();
 			try
@@ -323,7 +322,7 @@ namespace IxtaZo.Data
 			{
 				Transaction.Rollback();
 				Connection.Close();
-				return;
+				throw;
 			}
 			finally
 			{
@@ -351,7 +350,7 @@ namespace IxtaZo.Data
 			{
 				Transaction.Rollback();
 				Connection.Close();
-				return;
+				throw;
 
 			}
 			finally
@@ -833,8 +832,8 @@ namespace IxtaZo.Data
                 command.Transaction = Transaction;
                 result = command.ExecuteNonQuery();
                 // Reading this before Commit means an exception here still rolls the whole
-                // statement back.
-                RecordId = parameters[0].Value.ToString();
+                // statement back; a null Value gives "" and so "-1".
+                RecordId = Convert.ToString(parameters[0].Value);
                 Transaction.Commit();
                 if (result == 0)
                 {

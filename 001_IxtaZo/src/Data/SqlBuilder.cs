@@ -47,14 +47,13 @@ namespace IxtaZo.Data
                 switch (this.Type)
                 {
                     case SqlType.Insert:
-                        // Strips the trailing comma left by each appended column. Reading Sql
-                        // twice strips a second character, because the field itself is
-                        // overwritten.
-                        this.sqlInsert = this.sqlInsert.Substring(0, this.sqlInsert.Length - 1);
+                        // Strips the trailing comma left by each appended column; the field itself
+                        // is kept, so Sql can be read again.
+                        string columns = this.sqlInsert.Substring(0, this.sqlInsert.Length - 1);
                         // Turns the column list into the values list. With "@" as the format,
                         // "[Name],[Age]" yields VALUES (@Name,@Age), relying on parameters being
                         // named exactly after the columns.
-                        return string.Format("INSERT INTO [{0}] ({1}) VALUES ({2}{3})", this.table.Name, this.sqlInsert, this.provider.ParameterFormat, this.sqlInsert.Replace("[", "").Replace("]", "").Replace(",", "," + provider.ParameterFormat));
+                        return string.Format("INSERT INTO [{0}] ({1}) VALUES ({2}{3})", this.table.Name, columns, this.provider.ParameterFormat, columns.Replace("[", "").Replace("]", "").Replace(",", "," + provider.ParameterFormat));
                     case SqlType.Delete:
                         return string.Format("DELETE FROM [{0}]{1}", this.table.Name, this.sqlWhere);
                     case SqlType.Select:
@@ -151,7 +150,9 @@ namespace IxtaZo.Data
                         this.sqlInsert += string.Format("[{0}],", info.Name);
                         // The parameter is named after the property with no suffix, matching the
                         // names the Sql property derives for INSERT.
-                        this.DbParameters.Add(this.provider.NewParameter(info.Name, Convert.ChangeType(info.GetValue(item, null), info.PropertyType)));
+                        object value = info.GetValue(item, null);
+                        // A nullable property converts to its underlying type, and null goes as null.
+                        this.DbParameters.Add(this.provider.NewParameter(info.Name, value == null ? null : Convert.ChangeType(value, Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType)));
                     }
                 }
             }
@@ -187,7 +188,9 @@ namespace IxtaZo.Data
                         // WHERE on the same column relies on the WHERE suffix to keep the names
                         // apart.
                         this.sqlUpdate += string.Format("[{0}]={1}{2},", info.Name, this.provider.ParameterFormat, info.Name);
-                        this.DbParameters.Add(this.provider.NewParameter(info.Name, Convert.ChangeType(info.GetValue(item, null), info.PropertyType)));
+                        object value = info.GetValue(item, null);
+                        // A nullable property converts to its underlying type, and null goes as null.
+                        this.DbParameters.Add(this.provider.NewParameter(info.Name, value == null ? null : Convert.ChangeType(value, Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType)));
                     }
                 }
             }
@@ -308,6 +311,9 @@ namespace IxtaZo.Data
             {
                 object par = expression.Right.Compile();
                 field = ((MemberExpression)expression.Left).Member.Name;
+                // SQL's = and <> never match NULL, so a comparison with null becomes IS [NOT] NULL.
+                if (par == null && (op == "=" || op == "<>"))
+                    return string.Format("[{0}] IS {1}NULL", field, op == "=" ? "" : "NOT ");
                 this.DbParameters.Add(this.provider.NewParameter(field + this.i, par));
                 buildSql = string.Format("[{0}] {1} {2}{3}", new object[] { field, op, this.provider.ParameterFormat, field + this.i });
                 this.i++;

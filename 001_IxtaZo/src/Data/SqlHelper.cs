@@ -145,8 +145,7 @@ namespace IxtaZo.Data
 
         #region 增、删、改 文本SQL语句
         /// <summary>
-        /// On failure, rec is still 0, so a caller cannot tell an error from an update that touched
-        /// no rows.
+        /// Returns the affected-row count, or -1 on failure, as the procedure overload does.
         /// </summary>
         public int ReExNum(string strSql)
         {
@@ -168,7 +167,7 @@ namespace IxtaZo.Data
             {
                 sqlTrans.Rollback();
                 this.Connection.Close();
-                return rec;
+                return -1;
             }
             finally
             {
@@ -262,7 +261,7 @@ namespace IxtaZo.Data
 
         #region 查询存储过程，返回datareder
         /// <summary>
-        /// The connection is not closed on failure here, unlike the text overload.
+        /// The connection is closed on failure, as in the text overload.
         /// </summary>
         public SqlDataReader ReSelectdr(string storedProcName, params SqlParameter[] parameters)
         {
@@ -280,6 +279,7 @@ namespace IxtaZo.Data
             }
             catch
             {
+                Connection.Close();
                 return null;
             }
 
@@ -387,7 +387,7 @@ namespace IxtaZo.Data
             {
                 sqlTrans.Rollback();
                 this.Connection.Close();
-                return;
+                throw;
             }
             finally
             {
@@ -415,7 +415,7 @@ namespace IxtaZo.Data
             {
                 sqlTrans.Rollback();
                 this.Connection.Close();
-                return;
+                throw;
             }
             finally
             {
@@ -909,9 +909,9 @@ namespace IxtaZo.Data
                 SqlCommand cmd = BuilderQueryCommandStorPro(strSql, parameters);
                 cmd.Transaction = sqlTrans;
                 rec = cmd.ExecuteNonQuery();
-                // An empty parameters array throws here and goes to rollback. A null Value also
-                // throws here.
-                RecordId = parameters[0].Value.ToString();
+                // An empty parameters array throws here and goes to rollback. A null Value gives
+                // "" and so "-1".
+                RecordId = Convert.ToString(parameters[0].Value);
                 sqlTrans.Commit();
                 if (rec == 0)
                 {
