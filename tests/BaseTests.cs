@@ -21,6 +21,8 @@ namespace Tests
             Assert.Equal("秘密 text", "秘密 text".ToAES(key).FromAES(key));
             Assert.Equal("秘密 text", "秘密 text".ToDES(key).FromDES(key));
             Assert.Equal("secret".ToDES("12345678"), "secret".ToDES("12345678 and more"));
+            Assert.Equal("秘密 text", "秘密 text".ToAES("中文的钥匙").FromAES("中文的钥匙"));
+            Assert.Equal("秘密 text", "秘密 text".ToDES("中文的钥匙").FromDES("中文的钥匙"));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using IxtaZo.Base;
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -26,7 +27,7 @@ namespace IxtaZo.Extention
 
             ICryptoTransform cTransform = new RijndaelManaged
             {
-                Key = Encoding.UTF8.GetBytes(encryptKey.Substring(0, 32)),
+                Key = Encoding.UTF8.GetBytes(encryptKey.Substring(0, 32)).Take(32).ToArray(),
                 IV = AESKeys
             }.CreateEncryptor();
 
@@ -45,7 +46,7 @@ namespace IxtaZo.Extention
         {
             encryptKey = (encryptKey ?? string.Empty).Left(8, false);
             encryptKey = encryptKey.PadRight(8, ' ');
-            byte[] rgbKey = Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8));
+            byte[] rgbKey = Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8)).Take(8).ToArray();
             byte[] rgbIV = DESKeys;
             byte[] inputByteArray = Encoding.UTF8.GetBytes(encryptString);
             DESCryptoServiceProvider dCSP = new DESCryptoServiceProvider();
@@ -77,7 +78,7 @@ namespace IxtaZo.Extention
                 decryptKey = decryptKey.PadRight(32, ' ');
 
                 RijndaelManaged aes = new RijndaelManaged();
-                aes.Key = Encoding.UTF8.GetBytes(decryptKey);
+                aes.Key = Encoding.UTF8.GetBytes(decryptKey).Take(32).ToArray();
 
                 aes.IV = AESKeys;
                 ICryptoTransform cTransform = aes.CreateDecryptor();
@@ -98,7 +99,7 @@ namespace IxtaZo.Extention
         {
             decryptKey = (decryptKey ?? string.Empty).Left(8);
             decryptKey = decryptKey.PadRight(8, ' ');
-            byte[] rgbKey = Encoding.UTF8.GetBytes(decryptKey);
+            byte[] rgbKey = Encoding.UTF8.GetBytes(decryptKey).Take(8).ToArray();
             byte[] rgbIV = DESKeys;
             byte[] inputByteArray = Convert.FromBase64String(decryptString);
             DESCryptoServiceProvider dcsp = new DESCryptoServiceProvider();
