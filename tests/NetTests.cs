@@ -25,7 +25,8 @@ namespace Tests
 
         /// <summary>
         /// A one-session SMTP server on 127.0.0.1 that takes AUTH LOGIN with the given password,
-        /// answers every line ended by CRLF and refuses a bare LF; Data is the message received.
+        /// answers every line ended by CRLF and refuses a bare LF and an empty recipient; Data is the
+        /// message received.
         /// </summary>
         private sealed class SmtpServer
         {
@@ -74,6 +75,7 @@ namespace Tests
                             reply("250 queued");
                         }
                         else if (command == "QUIT") { reply("221 bye"); return data; }
+                        else if (command == "RCPT TO:<>") reply("501 no address");
                         else reply("250 ok");
                     }
                     reply("500 bare LF");
@@ -124,10 +126,13 @@ namespace Tests
             SmtpServer server = new SmtpServer("secret");
             MailMessage msg = Message();
             msg.IsHtml = true;
+            // Copy only: the mail goes to the CC recipients.
+            msg.To = null;
             Assert.True(new SMTP("127.0.0.1", server.Port, "me@example.com", "secret").Send(msg));
             string data = server.Data.Result;
             Assert.Contains("Content-Type: multipart/alternative;", data);
             Assert.DoesNotContain("multipart/mixed", data);
+            Assert.DoesNotContain("_simple_0000", data);
             string body = data.Split(new[] { "Content-Type: text/html;" }, StringSplitOptions.None)[1].Split('\n')[4];
             Assert.Equal("<b>正文</b>", Decode(body));
         }
@@ -163,13 +168,14 @@ namespace Tests
                     {
                         HttpListenerContext context = http.GetContext();
                         context.Response.ContentType = "image/png";
-                        context.Response.ContentLength64 = png.Length;
+                        // The second answer is chunked, with no length.
+                        if (i == 0) context.Response.ContentLength64 = png.Length;
+                        else context.Response.SendChunked = true;
                         context.Response.OutputStream.Write(png, 0, png.Length);
                         context.Response.Close();
                     }
                 });
-                string folder = Folder + Path.DirectorySeparatorChar;
-                Assert.Equal("pic.png", IxFile.Download("http://127.0.0.1:" + port + "/pic", folder, "pic"));
+                Assert.Equal("pic.png", IxFile.Download("http://127.0.0.1:" + port + "/pic", Folder, "pic"));
                 Assert.Equal(png, File.ReadAllBytes(Path.Combine(Folder, "pic.png")));
 
                 string saved = IxFile.Download("http://127.0.0.1:" + port + "/pic", Folder);

@@ -105,10 +105,17 @@ namespace IxtaZo {
             }
             else {
                 filePath = fileExName = string.Format("{0}.{1}", fileName, GetExtName(webResponse.ContentType));
+                folder = folder.EndsWith(separator) ? folder : folder + separator;
             }
 
             if (!Directory.Exists(folder)) {
-                Directory.CreateDirectory(folder);
+                try {
+                    Directory.CreateDirectory(folder);
+                }
+                catch {
+                    webResponse.Close();
+                    throw;
+                }
             }
 
 
@@ -124,7 +131,9 @@ namespace IxtaZo {
 
                 using (FileStream fs = new FileStream(folder + fileExName, FileMode.Create, FileAccess.Write)) {
                     int length = (int)webResponse.ContentLength;
-                    fs.Write(reader.ReadBytes(length), 0, length);
+                    // A response without a length (chunked, for example) is copied to its end.
+                    if (length < 0) tempStream.CopyTo(fs);
+                    else fs.Write(reader.ReadBytes(length), 0, length);
                     fs.Close();
                     tempStream.Close();
                     webResponse.Close();

@@ -210,6 +210,7 @@ namespace IxtaZo.Net {
         }
 
         private bool SendEmail(MailMessage msg) {
+            log = string.Empty;
             if (!ConnectToServer()) {
                 return false;
             }
@@ -231,7 +232,8 @@ namespace IxtaZo.Net {
 
 
             cmds = new string[msg.CC.Count + 1];
-            cmds[0] = string.Format("RCPT TO:<{0}>{1}", StripLineBreaks(msg.To), Environment.NewLine);
+            // With no To, only the CC recipients are named; Dialog skips the empty command.
+            cmds[0] = string.IsNullOrEmpty(msg.To) ? null : string.Format("RCPT TO:<{0}>{1}", StripLineBreaks(msg.To), Environment.NewLine);
             for (int i = 0; i < msg.CC.Count; i++) {
                 cmds[i + 1] = string.Format("RCPT TO:<{0}>{1}", StripLineBreaks(msg.CC[i]), Environment.NewLine);
             }
@@ -314,7 +316,9 @@ namespace IxtaZo.Net {
                 mailMsg.AppendLine(string.Format("{0}", GetAttachmentStream(_att)));
                 mailMsg.AppendLine();
             }
-            mailMsg.AppendLine(string.Format("--{0}--", splitA));
+            if (msg.Attachments.Count > 0) {
+                mailMsg.AppendLine(string.Format("--{0}--", splitA));
+            }
             mailMsg.AppendLine();
 
             mailMsg.AppendLine();
