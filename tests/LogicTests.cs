@@ -117,6 +117,8 @@ namespace Tests
             for (int n = 0; n < 10; n++)
                 list.AddLast(n);
             Assert.Equal(Enumerable.Range(0, 10), list);
+            Assert.Equal(100, list.SelectMany(n => list).Count());
+            Assert.Equal(Enumerable.Range(0, 10), list.Select(n => list.Find(o => o.Value == n).Value + list[n].Value - n));
             Assert.Same(list.First, list.Last.Next);
             Assert.Equal(8, list[8].Value);
             Assert.Equal(2, list[2].Value);

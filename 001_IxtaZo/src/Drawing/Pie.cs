@@ -53,11 +53,11 @@ namespace IxtaZo.Drawing
                     // Integer division: an item needs at least 36° (10%) to get its own entry.
                     // With a total of 200, Data 20 gives 36 and is kept, while Data 19 gives 34
                     // and goes to Other.
-                    if (list[i].Data * 360 / sum >= 36)
+                    if (list[i].Data * 360L / sum >= 36)
                     {
                         g.FillRectangle(new SolidBrush(list[i].FillColor), left.X, left.Y, 30, 15);
                         g.DrawRectangle(Pens.Gray, left.X, left.Y, 30, 15);
-                        g.DrawString(list[i].Area + " ( " + (list[i].Data * 100 / (float)sum).ToString("0.00") + "% ) ", new Font("Arial", 9), this.FontColor, right);
+                        g.DrawString(list[i].Area + " ( " + (list[i].Data * 100L / (float)sum).ToString("0.00") + "% ) ", new Font("Arial", 9), this.FontColor, right);
                         left.Y += 20;
                         right.Y += 20;
                         flg += list[i].Data;
@@ -66,14 +66,14 @@ namespace IxtaZo.Drawing
 
                 g.FillRectangle(new SolidBrush(list.Last().FillColor), left.X, left.Y, 30, 15);
                 g.DrawRectangle(Pens.Gray, left.X, left.Y, 30, 15);
-                g.DrawString("Other ( " + ((sum - flg) * 100 / (float)sum).ToString("0.00") + "% ) ", new Font("Arial", 9), this.FontColor, right);
+                g.DrawString("Other ( " + ((sum - flg) * 100L / (float)sum).ToString("0.00") + "% ) ", new Font("Arial", 9), this.FontColor, right);
 
                 // The sweeps are truncated (3 of 7 gives 154, not 154.3), so the closing "Other"
                 // slice also absorbs the lost fractions.
                 float angle = 0, sweepangle = 0;
                 for (int i = 0; i < list.Count; i++)
                 {
-                    sweepangle = list[i].Data * 360 / sum;
+                    sweepangle = list[i].Data * 360L / sum;
                     if ((sweepangle) >= 36)
                     {
                         g.FillPie(new SolidBrush(list[i].FillColor), 20, 20, this.Height - 40, this.Height - 40, angle, sweepangle);

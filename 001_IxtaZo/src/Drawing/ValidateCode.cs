@@ -38,7 +38,7 @@ namespace IxtaZo.Drawing
                 {
                     for ( int i = 0; i < text.Length; ++i )
                     {
-                        using ( Font font = new Font( fonts[ rnd.Next( 0, 2 ) ], rnd.Next( 9, 13 ), ( rnd.Next( -3, 3 ) > 0 ? FontStyle.Italic : FontStyle.Regular ) ) )
+                        using ( Font font = new Font( fonts[ rnd.Next( 0, 3 ) ], rnd.Next( 9, 13 ), ( rnd.Next( -3, 3 ) > 0 ? FontStyle.Italic : FontStyle.Regular ) ) )
                         {
                             format.Alignment = StringAlignment.Near;
                             format.LineAlignment = StringAlignment.Center;

@@ -3,6 +3,7 @@ using System.Management.Instrumentation;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Json;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using System.IO;
 
@@ -117,8 +118,9 @@ namespace IxtaZo.Extention
                 XmlSerializerNamespaces Names = new XmlSerializerNamespaces();
                 Names.Add("Simple", "http://www.namespace.example/");
                 Serializer.Serialize(textWriter, obj, Names);
-                // StringWriter makes the declaration say utf-16. This rewrites it to utf-8.
-                return textWriter.ToString().Replace("utf-16", "utf-8");
+                // StringWriter makes the declaration say utf-16. This rewrites it, the first
+                // occurrence only, to utf-8.
+                return new Regex("utf-16").Replace(textWriter.ToString(), "utf-8", 1);
             }
         }
     }

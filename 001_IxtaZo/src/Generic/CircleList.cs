@@ -96,8 +96,8 @@ namespace IxtaZo.Generic
         }
 
         /// <summary>
-        /// Shared cursor state used by Find, ToString, the indexer and the enumerator, so these
-        /// must not interleave, for example calling Find inside a foreach.
+        /// Shared cursor state used by Find, ToString and the indexer; the enumerator keeps its own,
+        /// so these may be called inside a foreach.
         /// </summary>
         DoubleLinkNode<T> current;
         int currentIndex = 0;
@@ -234,17 +234,17 @@ namespace IxtaZo.Generic
         }
 
         /// <summary>
-        /// A mutation during enumeration changes Count and the shared cursor, which alters the
-        /// remaining iteration.
+        /// A mutation during enumeration changes Count, which alters the remaining iteration.
         /// </summary>
         private IEnumerator<T> GetEnumerator()
         {
-            Reset();
-            while (currentIndex < Count)
+            DoubleLinkNode<T> node = First;
+            int index = 0;
+            while (index < Count)
             {
-                yield return current.Value;
-                current = current.Next;
-                currentIndex++;
+                yield return node.Value;
+                node = node.Next;
+                index++;
             }
         }
 

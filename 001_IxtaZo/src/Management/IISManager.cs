@@ -21,6 +21,7 @@ namespace IxtaZo.Management
                     {
                         result = true;  //已存在
                     }
+                    child.Dispose();
                 }
                 if (result)
                 {
@@ -97,7 +98,8 @@ namespace IxtaZo.Management
         {
             using (DirectoryEntry app = new DirectoryEntry("IIS://" + server + "/W3SVC/AppPools"))
             {
-                app.Children.Remove(app.Children.Find(poolname, "IIsApplicationPool"));
+                using (DirectoryEntry pool = app.Children.Find(poolname, "IIsApplicationPool"))
+                    app.Children.Remove(pool);
                 app.CommitChanges();
                 return true;
             }
@@ -114,9 +116,11 @@ namespace IxtaZo.Management
         {
             using (DirectoryEntry app = new DirectoryEntry("IIS://" + server + "/W3SVC/AppPools"))
             {
-                DirectoryEntry dirEntry = app.Children.Find(poolname, "IIsApplicationPool");
-                dirEntry.Invoke(status, null);
-                dirEntry.CommitChanges();
+                using (DirectoryEntry dirEntry = app.Children.Find(poolname, "IIsApplicationPool"))
+                {
+                    dirEntry.Invoke(status, null);
+                    dirEntry.CommitChanges();
+                }
                 return true;
             }
         }
@@ -129,8 +133,8 @@ namespace IxtaZo.Management
         public static bool SwitchWebAppPool( WebSite web )
         {
             bool result = false;
-            DirectoryEntry siteVDir = new DirectoryEntry( string.Format( "IIS://{0}/w3svc/{1}", web.Server, web.WebSiteId ) )
-                .Children.Find( "Root", "IISWebVirtualDir" );
+            DirectoryEntry site = new DirectoryEntry( string.Format( "IIS://{0}/w3svc/{1}", web.Server, web.WebSiteId ) );
+            DirectoryEntry siteVDir = site.Children.Find( "Root", "IISWebVirtualDir" );
             try
             {
                 siteVDir.Invoke( "AppCreate3", new object[] { 2, web.AppPoolName, true } );
@@ -144,6 +148,7 @@ namespace IxtaZo.Management
                 {
                     siteVDir.Dispose();
                 }
+                site.Dispose();
             }
             return result;
         }
@@ -209,7 +214,8 @@ namespace IxtaZo.Management
         public static bool UpdateDotNetVer( WebSite web, WebSite.DotNetVer ver )
         {
             bool result = false;
-            DirectoryEntry siteVDir = new DirectoryEntry( string.Format( "IIS://{0}/w3svc/{1}", web.Server, web.WebSiteId ) ).Children.Find( "Root", "IISWebVirtualDir" );
+            DirectoryEntry site = new DirectoryEntry( string.Format( "IIS://{0}/w3svc/{1}", web.Server, web.WebSiteId ) );
+            DirectoryEntry siteVDir = site.Children.Find( "Root", "IISWebVirtualDir" );
             try
             {
                 switch ( ver )
@@ -232,6 +238,7 @@ namespace IxtaZo.Management
                 {
                     siteVDir.Dispose();
                 }
+                site.Dispose();
             }
             return result;
         }

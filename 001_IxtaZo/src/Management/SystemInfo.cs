@@ -34,13 +34,16 @@ namespace IxtaZo.Management
         /// <returns></returns>
         public static MemoryItem Memory()
         {
+            // Every module's capacity is added up; the model is the last module's.
+            string speed = null;
+            double capacity = 0;
             using ( ManagementClass memoryList = new ManagementClass( "Win32_PhysicalMemory" ) )
             {
                 using ( ManagementObjectCollection memoryCol = memoryList.GetInstances() )
                 {
                     foreach ( ManagementObject memory in memoryCol )
                     {
-                        string speed = string.Empty;
+                        speed = string.Empty;
                         switch ( ( UInt16 )memory[ "MemoryType" ] )
                         {
                             case 0x14: speed = "DDR"; break;
@@ -48,11 +51,11 @@ namespace IxtaZo.Management
                         }
                         speed = speed + " " + memory[ "Speed" ].ToString(); //频率
 
-                        return new MemoryItem( speed, double.Parse( memory[ "Capacity" ].ToString() ) * 0.965 / ( 1024 * 1024 ) );
+                        capacity += double.Parse( memory[ "Capacity" ].ToString() ) * 0.965 / ( 1024 * 1024 );
                     }
                 }
             }
-            return null;
+            return speed == null ? null : new MemoryItem( speed, capacity );
         }
 
         /// <summary>
