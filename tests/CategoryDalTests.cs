@@ -1,8 +1,11 @@
+extern alias PerFinManApp;
 using System;
 using System.Linq;
+using PerFinMan;
 using PerFinMan.DAL;
 using PerFinMan.Model;
 using Xunit;
+using OleDbParameter = PerFinManApp::System.Data.OleDb.OleDbParameter;
 
 namespace Tests
 {
@@ -22,7 +25,7 @@ namespace Tests
             Assert.True(RevenueTypeDAL.Insert(new RevenueType { Name = "工资", OrderQuotiety = 1, CreateDate = created }));
 
             RevenueType food = ExpenditureTypeDAL.GetList().Single(t => t.Name == "餐饮");
-            RevenueType read = ExpenditureTypeDAL.GetModel(food.RecordID);
+            PType read = ExpenditureTypeDAL.GetModel(food.RecordID);
             Assert.Equal(new object[] { "餐饮", 2, "三餐", created }, new object[] { read.Name, read.OrderQuotiety, read.Remark, read.CreateDate });
             Assert.Equal(2, ExpenditureTypeDAL.List.Count);
             Assert.Equal("工资", RevenueTypeDAL.List.Single().Name);
@@ -45,6 +48,14 @@ namespace Tests
             Assert.True(RevenueTypeDAL.Delete(pay.RecordID));
             Assert.Null(RevenueTypeDAL.GetList());
             Assert.Single(ExpenditureTypeDAL.GetList());
+
+            // Access fills no return value: the insert stays and the value reads 0.
+            dbAF db = new dbAF();
+            int rows;
+            Assert.Equal(0, db.ReExNum("insert into ExpenditureType (Name) values (@Name)", new[] { new OleDbParameter("@Name", "书") }, out rows));
+            Assert.Equal(1, rows);
+            Assert.Equal(0, db.ReExRecordID("insert into ExpenditureType (Name) values (@Name)", new[] { new OleDbParameter("@Name", "车") }));
+            Assert.Equal(3, db.ReSelectNum("select count(*) from ExpenditureType"));
         }
     }
 }

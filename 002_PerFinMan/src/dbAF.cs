@@ -103,7 +103,7 @@ namespace PerFinMan
         public int ReExNum(string storedProcName, OleDbParameter[] parameters)
         {
             // Returns the number of rows ExecuteNonQuery reports, committed inside a transaction;
-            // 0 on any error.
+            // -1 on any error.
             int result = 0;
             if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
             OleDbTransaction tx = Connection.BeginTransaction();
@@ -117,12 +117,12 @@ namespace PerFinMan
             }
             catch
             {
-                // Every failure is swallowed, and the caller gets 0, the same value a statement
-                // that touched no rows would return. The close here is also repeated by the
-                // finally block, where closing a closed connection has no further effect.
+                // Every failure is swallowed, and the caller gets -1. The close here is also
+                // repeated by the finally block, where closing a closed connection has no further
+                // effect.
                 tx.Rollback();
                 Connection.Close();
-                return result;
+                return -1;
             }
             finally { Connection.Close(); }
 
@@ -149,10 +149,9 @@ namespace PerFinMan
                 OleDbCommand command = BuildIntCommand(storedProcName, parameters);
                 command.Transaction = tx;
                 rowsAffected = command.ExecuteNonQuery();
-                // Only valid because BuildIntCommand appended the "ReturnValue" parameter; the
-                // cast throws if the provider leaves it null, and the catch then reports 0 with
-                // rowsAffected 0.
-                result = (int)command.Parameters["ReturnValue"].Value;
+                // Only valid because BuildIntCommand added the "ReturnValue" parameter; a provider
+                // that leaves it unset, as Access does, gives 0 and the change stays committed.
+                result = command.Parameters["ReturnValue"].Value as int? ?? 0;
                 tx.Commit();
                 return result;
             }
@@ -187,8 +186,8 @@ namespace PerFinMan
                 command.Transaction = tx;
                 command.ExecuteNonQuery();
                 // This is the query's return value, not an identity read from the table. If it is
-                // missing, the catch makes the method return 0.
-                result = (int)command.Parameters["ReturnValue"].Value;
+                // missing, as on Access, the method returns 0 and the record stays stored.
+                result = command.Parameters["ReturnValue"].Value as int? ?? 0;
                 tx.Commit();
                 return result;
             }
@@ -214,10 +213,9 @@ namespace PerFinMan
         public OleDbCommand BuildIntCommand(string storedProcName, OleDbParameter[] parameters)
         {
             OleDbCommand command = BuilderQueryCommandStorPro(storedProcName, parameters);
-            // The ReturnValue parameter is appended after the caller's parameters. OleDb binds
-            // parameters by position, so the caller's parameters keep the positions they would
-            // have without it.
-            command.Parameters.Add(new OleDbParameter("ReturnValue",
+            // OleDb binds parameters by position and takes the return value first, so the
+            // ReturnValue parameter goes before the caller's parameters.
+            command.Parameters.Insert(0, new OleDbParameter("ReturnValue",
             OleDbType.Integer, 4, ParameterDirection.ReturnValue,
             false, 0, 0, string.Empty, DataRowVersion.Default, null));
             return command;
@@ -247,7 +245,7 @@ namespace PerFinMan
             {
                 tx.Rollback();
                 Connection.Close();
-                return result;
+                return -1;
             }
             finally
             {
@@ -360,8 +358,8 @@ namespace PerFinMan
 
                 if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
 
-                // The reader owns the connection from here on. On failure this overload returns
-                // null without closing, so an opened connection can stay open.
+                // The reader owns the connection from here on. On failure this overload closes
+                // the connection and returns null.
                 reader = command.ExecuteReader(CommandBehavior.CloseConnection);
 
                 return reader;
@@ -369,6 +367,7 @@ namespace PerFinMan
             }
             catch
             {
+                Connection.Close();
                 return null;
             }
 

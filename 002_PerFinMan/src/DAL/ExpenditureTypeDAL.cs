@@ -94,7 +94,7 @@ namespace PerFinMan.DAL
             if (dr == null) return null;
             return new RevenueType
             {
-                RecordID = Convert.ToInt16(dr["RecordID"]),
+                RecordID = Convert.ToInt32(dr["RecordID"]),
                 Name = dr["Name"].ToString(),
                 OrderQuotiety = Util.ToInt(dr["OrderQuotiety"].ToString()),
                 Remark = dr["Remark"].ToString(),

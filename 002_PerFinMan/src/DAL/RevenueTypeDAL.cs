@@ -83,9 +83,7 @@ namespace PerFinMan.DAL
             if (dr == null)
                 return null;
             Model.RevenueType model=new Model.RevenueType();
-            // Values outside -32768..32767 throw OverflowException here, even though RecordID is
-            // an int.
-            model.RecordID = Convert.ToInt16(dr["RecordID"]);
+            model.RecordID = Convert.ToInt32(dr["RecordID"]);
             model.Name = dr["Name"].ToString();
             // The value goes through its string form, so DBNull arrives as an empty string.
             model.OrderQuotiety = Util.ToInt(dr["OrderQuotiety"].ToString());

@@ -13,10 +13,9 @@ namespace PerFinMan.Model
         /// </summary>
         private int _RecordID;
         /// <summary>
-        /// Hides the base property with its own field, so a reference typed as PType reads the base
-        /// fields, which this class never sets.
+        /// Overrides the base property with its own field, so a reference typed as PType reads it too.
         /// </summary>
-        public new int RecordID
+        public override int RecordID
         {
             get { return _RecordID; }
             set { _RecordID = value; }
@@ -26,7 +25,7 @@ namespace PerFinMan.Model
         /// 名称
         /// </summary>
         private string _Name;
-        public new string Name
+        public override string Name
         {
             get { return _Name; }
             set { _Name = value; }
@@ -36,7 +35,7 @@ namespace PerFinMan.Model
         /// 顺序号
         /// </summary>
         private int _OrderQuotiety;
-        public new int OrderQuotiety
+        public override int OrderQuotiety
         {
             get { return _OrderQuotiety; }
             set { _OrderQuotiety = value; }
@@ -46,7 +45,7 @@ namespace PerFinMan.Model
         /// 说明
         /// </summary>
         private string _Remark;
-        public new string Remark
+        public override string Remark
         {
             get { return _Remark; }
             set { _Remark = value; }
@@ -57,11 +56,7 @@ namespace PerFinMan.Model
         /// </summary>
         private DateTime _CreateDate;
 
-        /// <summary>
-        /// Same hiding as the other members: values set through ExpenditureType are invisible when
-        /// the object is viewed as PType.
-        /// </summary>
-        public new DateTime CreateDate
+        public override DateTime CreateDate
         {
             get { return _CreateDate; }
             set { _CreateDate = value; }

@@ -4,7 +4,8 @@ namespace PerFinMan.Model
 {
     /// <summary>
     /// Base for the per-kind type tables; each property is a plain backing-field pair with no
-    /// validation, so null Name or Remark and default CreateDate pass through unchanged.
+    /// validation, so null Name or Remark and default CreateDate pass through unchanged. The
+    /// properties are virtual, so a subclass's own fields are read through a PType too.
     /// </summary>
     public abstract class PType
     {
@@ -12,7 +13,7 @@ namespace PerFinMan.Model
         /// ID
         /// </summary>
         private int _RecordID;
-        public int RecordID
+        public virtual int RecordID
         {
             get { return _RecordID; }
             set { _RecordID = value; }
@@ -22,7 +23,7 @@ namespace PerFinMan.Model
         /// 名称
         /// </summary>
         private string _Name;
-        public string Name
+        public virtual string Name
         {
             get { return _Name; }
             set { _Name = value; }
@@ -35,7 +36,7 @@ namespace PerFinMan.Model
         /// <summary>
         /// Display order value; nothing here enforces uniqueness or sorts by it.
         /// </summary>
-        public int OrderQuotiety
+        public virtual int OrderQuotiety
         {
             get { return _OrderQuotiety; }
             set { _OrderQuotiety = value; }
@@ -45,7 +46,7 @@ namespace PerFinMan.Model
         /// 备注
         /// </summary>
         private string _Remark;
-        public string Remark
+        public virtual string Remark
         {
             get { return _Remark; }
             set { _Remark = value; }
@@ -56,7 +57,7 @@ namespace PerFinMan.Model
         /// </summary>
         private DateTime _CreateDate;
 
-        public DateTime CreateDate
+        public virtual DateTime CreateDate
         {
             get { return _CreateDate; }
             set { _CreateDate = value; }

@@ -23,9 +23,9 @@ namespace PerFinMan.Model
 		private string remark;
 		private DateTime createDate;
         /// <summary>
-        /// Holds any int, but rows loaded through RevenueTypeDAL only reach the Int16 range.
+        /// Holds any int.
         /// </summary>
-        public int RecordID
+        public override int RecordID
         {
             get { return recordID; }
             set { recordID = value; }
@@ -34,7 +34,7 @@ namespace PerFinMan.Model
         /// <summary>
 		/// 名字
 		/// </summary>
-		public  string Name
+		public override string Name
 		{
 			set{ name=value;}
 			get{return name;}
@@ -42,7 +42,7 @@ namespace PerFinMan.Model
 		/// <summary>
 		/// 优先数
 		/// </summary>
-		public  int OrderQuotiety
+		public override int OrderQuotiety
 		{
 			// A priority number, read as 0 when the column is empty or not a number.
 			set{ orderQuotiety=value;}
@@ -51,7 +51,7 @@ namespace PerFinMan.Model
 		/// <summary>
 		/// 备注
 		/// </summary>
-		public  string Remark
+		public override string Remark
 		{
 			set{ remark=value;}
 			get{return remark;}
@@ -59,7 +59,7 @@ namespace PerFinMan.Model
 		/// <summary>
 		/// 创建日期
 		/// </summary>
-		public  DateTime CreateDate
+		public override DateTime CreateDate
 		{
 			set{ createDate=value;}
 			get{return createDate;}
