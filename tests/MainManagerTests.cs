@@ -66,7 +66,7 @@ namespace Tests
             frmMainManager form = Enter(Open<frmMainManager>(), "12.5", "午饭", "餐饮", "2024-01-05");
             Enter(form, "30", "车票", "交通", "2024/1/6");
             Enter(form, "8", "晚饭", "餐饮", "");
-            // Typing the beginning of a category leaves no item selected.
+            // Typing leaves no item selected; a name that only begins an existing one is new.
             Get<ComboBox>(form, "cbbType").SelectedIndex = -1;
             Enter(form, "20", "夜宵", "餐", "");
 
@@ -74,11 +74,11 @@ namespace Tests
             Assert.Equal("餐饮", Row(form, "午饭")["类别"]);
             Assert.Equal("交通", Row(form, "车票")["类别"]);
             Assert.Equal("餐饮", Row(form, "晚饭")["类别"]);
-            Assert.Equal("餐饮", Row(form, "夜宵")["类别"]);
+            Assert.Equal("餐", Row(form, "夜宵")["类别"]);
             Assert.Equal(12.5m, Convert.ToDecimal(Row(form, "午饭")["金额"]));
             Assert.Equal(new DateTime(2024, 1, 5), Row(form, "午饭")["产生时间"]);
             Assert.Equal(DateTime.Today, ((DateTime)Row(form, "晚饭")["产生时间"]).Date);
-            Assert.Equal(2, Get<ComboBox>(form, "cbbType").Items.Count);
+            Assert.Equal(3, Get<ComboBox>(form, "cbbType").Items.Count);
             Assert.Equal("", Get<TextBox>(form, "txtName").Text);
             Assert.Contains("标识：夜宵 金额：20", Get<Label>(form, "lblLastInput").Text);
         }
@@ -132,6 +132,14 @@ namespace Tests
             // The date went to the form as the grid shows it and came back unchanged.
             Assert.Equal(new DateTime(2024, 1, 5, 12, 30, 0), edited["产生时间"]);
 
+            // An edit with the date cleared takes the current time, as an entry does.
+            Select(form, "水");
+            Click(form, "tsbtnUpdate");
+            Set(form, "txtHappenDate", "");
+            Click(form, "btnAdd");
+            Assert.Equal("编辑成功！", Status(form));
+            Assert.Equal(DateTime.Today, ((DateTime)Row(form, "水")["产生时间"]).Date);
+
             Enter(form, "1", "糖", "饮料", "");
             Assert.Equal(3, Rows(form).Rows.Count);
         }
@@ -150,6 +158,7 @@ namespace Tests
             Select(form, "工资");
             Click(form, "tsbtnDelete");
             Assert.Equal("删除成功！", Status(form));
+            Assert.Equal(new[] { "奖金" }, Names(form));
             Click(form, "btnRefresh");
             DataGridView grid = Get<DataGridView>(form, "dgvTotal");
             DataGridViewRowCancelEventArgs e = new DataGridViewRowCancelEventArgs(grid.Rows[0]);
@@ -250,6 +259,9 @@ namespace Tests
             press(Keys.D2);
             Assert.Equal(2, Get<ComboBox>(form, "cbbType").SelectedIndex);
             press(Keys.D0);
+            Assert.Equal(0, Get<ComboBox>(form, "cbbType").SelectedIndex);
+            // There is no eighth category: the selection stays.
+            press(Keys.D7);
             Assert.Equal(0, Get<ComboBox>(form, "cbbType").SelectedIndex);
 
             // A second window takes the hot keys over once the first one is deactivated.

@@ -22,7 +22,6 @@ namespace Tests
                 "20,'早饭',1,#2025/1/3#", "10,'早饭',1,#2024/1/20 08:00#", "15,'午饭',1,#2024/1/20 12:00#" })
                 db.ExOleDb("insert into Expenditure (Money,Name,TypeID,HappenDate) values (" + row + ")");
             db.ExOleDb("insert into Revenue (Money,Name,TypeID,HappenDate) values (5000,'工资',1,#2024/6/1#)");
-            frmReport.typeControl = "Expenditure";
             form = Open<frmReport>();
         }
 
@@ -55,6 +54,10 @@ namespace Tests
             Assert.Equal("2025[3[2] 1[10 3]] 2024[1[20]]", Shape(Tree.Nodes));
             Click(form, "rbRevenue");
             Assert.Equal("2024[6[1]]", Shape(Tree.Nodes));
+            // Another report window starts on expenditure, and this one stays on income.
+            Assert.Equal("2025[3[2] 1[10 3]] 2024[1[20]]", Shape(Get<TreeView>(Open<frmReport>(), "tvReport").Nodes));
+            ClickNode(0, 0, 0);
+            Assert.Equal(new[] { "工资" }, Names());
         }
 
         [Fact]
@@ -108,6 +111,9 @@ namespace Tests
             Set(form, "cbbType", "交通");
             Click(form, "btnSeek");
             Assert.Contains("总金额为：50", Report);
+            Set(form, "txtName", "无此项");
+            Assert.Null(Answer(DialogResult.OK, () => Click(form, "btnSeek")));
+            Assert.Contains("总金额为：0", Report);
 
             Set(form, "txtMoney", "abc");
             Assert.Equal("输入数据有误！", Answer(DialogResult.OK, () => Click(form, "btnSeek")));

@@ -136,10 +136,10 @@ namespace PerFinMan
                 return;
             }
             string text = cbbType.Text;
-            // FindString matches on a prefix. -1 means no existing category starts with the typed
-            // text, so it is stored as a new category before the record is saved; otherwise the
+            // FindStringExact matches the whole name. -1 means no existing category has the typed
+            // name, so it is stored as a new category before the record is saved; otherwise the
             // matching category is selected, since typed text selects no item.
-            int index = cbbType.FindString(cbbType.Text);
+            int index = cbbType.FindStringExact(cbbType.Text);
             if (index == -1)
             {
                 //添加类型
@@ -234,7 +234,7 @@ namespace PerFinMan
 					new OleDbParameter("@Name", txtName.Text),
 					new OleDbParameter("@TypeID", cbbType.SelectedValue),
 					new OleDbParameter("@Remark", txtRemark.Text),
-					new OleDbParameter("@HappenDate", txtHappenDate.Text),
+					new OleDbParameter("@HappenDate", txtHappenDate.Text == "" ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : txtHappenDate.Text),
                     new OleDbParameter("@RecordID", dealRecordID)};
             // A count above zero means the row with dealRecordID was found. Only then does the
             // form return to add mode.
@@ -284,7 +284,8 @@ namespace PerFinMan
                 txtMoney.Focus();
                 return true;
             }
-            // An empty date is allowed here. RecordAdd then uses the current time instead.
+            // An empty date is allowed here. RecordAdd and RecordUpdate then use the current time
+            // instead.
             if (txtHappenDate.Text != "")
             {
                 try
@@ -479,44 +480,43 @@ namespace PerFinMan
 
         private void KeyType()
         {
-            // Setting an index beyond the number of categories throws ArgumentOutOfRangeException.
-            // That happens when fewer than eight categories exist.
-            cbbType.SelectedIndex = 0;
+            // A key beyond the number of categories selects nothing.
+            if (0 < cbbType.Items.Count) cbbType.SelectedIndex = 0;
         }
 
         private void KeyType1()
         {
-            cbbType.SelectedIndex = 1;
+            if (1 < cbbType.Items.Count) cbbType.SelectedIndex = 1;
         }
 
         private void KeyType2()
         {
-            cbbType.SelectedIndex = 2;
+            if (2 < cbbType.Items.Count) cbbType.SelectedIndex = 2;
         }
 
         private void KeyType3()
         {
-            cbbType.SelectedIndex = 3;
+            if (3 < cbbType.Items.Count) cbbType.SelectedIndex = 3;
         }
 
         private void KeyType4()
         {
-            cbbType.SelectedIndex = 4;
+            if (4 < cbbType.Items.Count) cbbType.SelectedIndex = 4;
         }
 
         private void KeyType5()
         {
-            cbbType.SelectedIndex = 5;
+            if (5 < cbbType.Items.Count) cbbType.SelectedIndex = 5;
         }
 
         private void KeyType6()
         {
-            cbbType.SelectedIndex = 6;
+            if (6 < cbbType.Items.Count) cbbType.SelectedIndex = 6;
         }
 
         private void KeyType7()
         {
-            cbbType.SelectedIndex = 7;
+            if (7 < cbbType.Items.Count) cbbType.SelectedIndex = 7;
         }
         private void NextDate()
         {
@@ -572,6 +572,7 @@ namespace PerFinMan
                 {
                     tsslblDealInfo.ForeColor = Color.Green;
                     tsslblDealInfo.Text = "删除成功！";
+                    DataBind();
                 }
                 else
                 {

@@ -13,7 +13,7 @@ namespace PerFinMan
         /// <summary>
         /// 全局类型控制
         /// </summary>
-        public static string typeControl = "Expenditure";
+        public string typeControl = "Expenditure";
         private dbAF db = new dbAF();
         //设置时间范围
         DateTime dateStart = DateTime.Parse("2006/7/12");
@@ -164,9 +164,8 @@ namespace PerFinMan
                 OleDbDataReader dr = db.ReSelectdr("select sum(Money) from " + type + " as a " + sql);
                 if (dr.Read())
                 {
-                    // An empty result gives a DBNull sum, which Convert.ToInt32 rejects; the catch
-                    // then shows an error message instead of a zero total.
-                    int totalMoney = Convert.ToInt32(dr.GetValue(0));
+                    // An empty result gives a DBNull sum, which is a zero total.
+                    int totalMoney = dr.IsDBNull(0) ? 0 : Convert.ToInt32(dr.GetValue(0));
 
                     StringBuilder sb = new StringBuilder();
                     sb.AppendFormat("总金额为：{0}", totalMoney);
@@ -193,7 +192,7 @@ namespace PerFinMan
                 OleDbDataReader dr = db.ReSelectdr("select sum(Money) from " + type + " as a " + this.GetSelectTime(node));
                 if (dr.Read())
                 {
-                    int totalMoney = Convert.ToInt32(dr.GetValue(0));
+                    int totalMoney = dr.IsDBNull(0) ? 0 : Convert.ToInt32(dr.GetValue(0));
 
                     StringBuilder sb = new StringBuilder();
                     sb.AppendFormat("总金额为：{0}", totalMoney);
