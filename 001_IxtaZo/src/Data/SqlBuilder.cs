@@ -116,6 +116,16 @@ namespace IxtaZo.Data
             return builder.Append(")").ToString().Replace(",)", ")");
         }
 
+        /// <summary>
+        /// The property's value as a parameter: a nullable property converts to its underlying
+        /// type, and null goes as null.
+        /// </summary>
+        private static object ParameterValue(PropertyInfo info, T item)
+        {
+            object value = info.GetValue(item, null);
+            return value == null ? null : Convert.ChangeType(value, Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType);
+        }
+
         public IBuilder<T> BuildInsert(Expression<Func<T, object>> pars)
         {
             // Expects a member-initializer body such as x => new T { A = 1 }; any other lambda
@@ -150,9 +160,7 @@ namespace IxtaZo.Data
                         this.sqlInsert += string.Format("[{0}],", info.Name);
                         // The parameter is named after the property with no suffix, matching the
                         // names the Sql property derives for INSERT.
-                        object value = info.GetValue(item, null);
-                        // A nullable property converts to its underlying type, and null goes as null.
-                        this.DbParameters.Add(this.provider.NewParameter(info.Name, value == null ? null : Convert.ChangeType(value, Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType)));
+                        this.DbParameters.Add(this.provider.NewParameter(info.Name, ParameterValue(info, item)));
                     }
                 }
             }
@@ -188,9 +196,7 @@ namespace IxtaZo.Data
                         // WHERE on the same column relies on the WHERE suffix to keep the names
                         // apart.
                         this.sqlUpdate += string.Format("[{0}]={1}{2},", info.Name, this.provider.ParameterFormat, info.Name);
-                        object value = info.GetValue(item, null);
-                        // A nullable property converts to its underlying type, and null goes as null.
-                        this.DbParameters.Add(this.provider.NewParameter(info.Name, value == null ? null : Convert.ChangeType(value, Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType)));
+                        this.DbParameters.Add(this.provider.NewParameter(info.Name, ParameterValue(info, item)));
                     }
                 }
             }
