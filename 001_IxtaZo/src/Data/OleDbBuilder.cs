@@ -35,11 +35,7 @@ namespace IxtaZo.Data
 
         public new string Sql
         {
-            get
-            {
-                var mediano = base.Sql;
-                return mediano;
-            }
+            get { return base.Sql; }
         }
     }
 }

@@ -12,9 +12,9 @@ namespace IxtaZo.Data
     /// </summary>
     public class Query<T>
     {
-        DbTransaction cl;
-        Db cm;
-        IBuilder<T> cn;
+        DbTransaction dbTrans;
+        Db provider;
+        IBuilder<T> sqlBuilder;
         /// <summary>
         /// IxtaZo.Data.Query&lt;T&gt;构造函数
         /// </summary>
@@ -56,8 +56,7 @@ namespace IxtaZo.Data
         {
             SqlType oldType = SqlBuilder.Type;
             SqlBuilder.Type = SqlType.Count;
-            object result = 0;
-            result = Provider.ExecuteScalar(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
+            object result = Provider.ExecuteScalar(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
             SqlBuilder.Type = oldType;
             return Convert.ToInt32(result);
         }
@@ -88,15 +87,12 @@ namespace IxtaZo.Data
 
         int ExecuteNonQuery()
         {
-            var result = Provider.ExecuteNonQuery(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
-            return result;
+            return Provider.ExecuteNonQuery(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
         }
 
         public object ExecuteScalar()
         {
-            object result = null;
-            result = Provider.ExecuteScalar(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
-            return result;
+            return Provider.ExecuteScalar(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
         }
 
         public Query<T> GetRange(int pageIndex, int pageSize)
@@ -151,16 +147,12 @@ namespace IxtaZo.Data
 
         public IDataReader ToDataReader()
         {
-            IDataReader result = null;
-            result = Provider.ExecuteReader(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
-            return result;
+            return Provider.ExecuteReader(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
         }
 
         public DataSet ToDataSet()
         {
-            DataSet result = null;
-            result = Provider.ExecuteDataSet(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
-            return result;
+            return Provider.ExecuteDataSet(this.DbTrans, CommandType.Text, SqlBuilder.Sql, this.SqlBuilder.DbParameters.ToArray());
         }
 
         /// <summary>
@@ -209,8 +201,8 @@ namespace IxtaZo.Data
         /// </summary>
         public DbTransaction DbTrans
         {
-            get { return cl; }
-            set { cl = value; }
+            get { return dbTrans; }
+            set { dbTrans = value; }
         }
 
         /// <summary>
@@ -218,8 +210,8 @@ namespace IxtaZo.Data
         /// </summary>
         public Db Provider
         {
-            get { return cm; }
-            set { cm = value; }
+            get { return provider; }
+            set { provider = value; }
         }
 
         /// <summary>
@@ -227,8 +219,8 @@ namespace IxtaZo.Data
         /// </summary>
         public IBuilder<T> SqlBuilder
         {
-            get { return cn; }
-            set { cn = value; }
+            get { return sqlBuilder; }
+            set { sqlBuilder = value; }
         }
     }
 }

@@ -57,7 +57,7 @@ namespace IxtaZo.Data
                     case SqlType.Delete:
                         return string.Format("DELETE FROM [{0}]{1}", this.table.Name, this.sqlWhere);
                     case SqlType.Select:
-                        str = string.Format("SELECT {0}{1} FROM [{2}]{3}", new object[] { this.sqlTop, this.sqlField, this.table.Name, this.sqlWhere });
+                        str = string.Format("SELECT {0}{1} FROM [{2}]{3}", this.sqlTop, this.sqlField, this.table.Name, this.sqlWhere);
                         if (string.IsNullOrEmpty(this.sqlPage))
                         {
                             return (str + " " + this.sqlOrderBy);
@@ -135,8 +135,8 @@ namespace IxtaZo.Data
             {
                 this.sqlInsert += string.Format("[{0}],", binding.Member.Name);
                 // The parameter value is whatever Compile returns for the assigned expression.
-                object obj2 = ((MemberAssignment)binding).Expression.Compile();
-                this.DbParameters.Add(this.provider.NewParameter(binding.Member.Name, obj2));
+                object value = ((MemberAssignment)binding).Expression.Compile();
+                this.DbParameters.Add(this.provider.NewParameter(binding.Member.Name, value));
             }
             return (IBuilder<T>)this;
         }
@@ -146,16 +146,16 @@ namespace IxtaZo.Data
             PropertyInfo[] properties = typeof(T).GetProperties();
             foreach (PropertyInfo info in properties)
             {
-                object[] customAttributes;
-                object[] objArray2;
+                object[] primaryKeys;
+                object[] extentionProperties;
                 // Only writable properties declared directly on T are used, so inherited
                 // properties are never included; primary keys and extension properties are
                 // skipped.
                 if (info.CanWrite && info.DeclaringType == typeof(T))
                 {
-                    customAttributes = info.GetCustomAttributes(typeof(PrimaryKey), false);
-                    objArray2 = info.GetCustomAttributes(typeof(ExtentionProperty), false);
-                    if (customAttributes.Length <= 0 && objArray2.Length <= 0)
+                    primaryKeys = info.GetCustomAttributes(typeof(PrimaryKey), false);
+                    extentionProperties = info.GetCustomAttributes(typeof(ExtentionProperty), false);
+                    if (primaryKeys.Length <= 0 && extentionProperties.Length <= 0)
                     {
                         this.sqlInsert += string.Format("[{0}],", info.Name);
                         // The parameter is named after the property with no suffix, matching the
@@ -173,8 +173,8 @@ namespace IxtaZo.Data
             foreach (MemberBinding binding in bindings)
             {
                 this.sqlUpdate += string.Format("[{0}]={1}{2},", binding.Member.Name, this.provider.ParameterFormat, binding.Member.Name);
-                object obj2 = ((MemberAssignment) binding).Expression.Compile();
-                this.DbParameters.Add(this.provider.NewParameter(binding.Member.Name, obj2));
+                object value = ((MemberAssignment) binding).Expression.Compile();
+                this.DbParameters.Add(this.provider.NewParameter(binding.Member.Name, value));
             }
             return (IBuilder<T>)this;
         }
@@ -184,13 +184,13 @@ namespace IxtaZo.Data
             PropertyInfo[] properties = typeof(T).GetProperties();
             foreach (PropertyInfo info in properties)
             {
-                object[] customAttributes;
-                object[] objArray2;
+                object[] primaryKeys;
+                object[] extentionProperties;
                 if (info.CanWrite && info.DeclaringType == typeof(T))
                 {
-                    customAttributes = info.GetCustomAttributes(typeof(PrimaryKey), false);
-                    objArray2 = info.GetCustomAttributes(typeof(ExtentionProperty), false);
-                    if (customAttributes.Length <= 0 && objArray2.Length <= 0)
+                    primaryKeys = info.GetCustomAttributes(typeof(PrimaryKey), false);
+                    extentionProperties = info.GetCustomAttributes(typeof(ExtentionProperty), false);
+                    if (primaryKeys.Length <= 0 && extentionProperties.Length <= 0)
                     {
                         // The parameter name equals the column name, so combining this with a
                         // WHERE on the same column relies on the WHERE suffix to keep the names
@@ -231,45 +231,45 @@ namespace IxtaZo.Data
             string field;
             string op = string.Empty;
             string buildSql = string.Empty;
-            BinaryExpression expression = null;
-            MethodCallExpression expression2 = null;
-            MemberExpression expression3;
+            BinaryExpression binary = null;
+            MethodCallExpression call = null;
+            MemberExpression member;
             switch (exp.NodeType)
             {
                 case ExpressionType.AndAlso:
-                    expression = (BinaryExpression)exp;
-                    buildSql = this.BuildWhere(expression.Left) + " AND " + this.BuildWhere(expression.Right);
+                    binary = (BinaryExpression)exp;
+                    buildSql = this.BuildWhere(binary.Left) + " AND " + this.BuildWhere(binary.Right);
                     break;
 
                 case ExpressionType.Call:
-                    expression2 = (MethodCallExpression)exp;
-                    if (expression2.Method.Name == "Contains")
+                    call = (MethodCallExpression)exp;
+                    if (call.Method.Name == "Contains")
                     {
-                        expression3 = (MemberExpression)expression2.Object;
-                        field = expression3.Member.Name;
+                        member = (MemberExpression)call.Object;
+                        field = member.Member.Name;
                         // A string Contains becomes LIKE wrapped in % on both sides. This branch
                         // writes "@" literally instead of using ParameterFormat.
-                        if (expression3.Type.Name == "String")
+                        if (member.Type.Name == "String")
                         {
-                            this.DbParameters.Add(this.provider.NewParameter(field + this.i, string.Format("%{0}%", expression2.Arguments[0].Compile())));
+                            this.DbParameters.Add(this.provider.NewParameter(field + this.i, string.Format("%{0}%", call.Arguments[0].Compile())));
                             buildSql = string.Format("[{0}] LIKE @{1}", field, field + this.i);
                             this.i++;
                         }
-                        else if (expression3.Type.Name == "List`1")
+                        else if (member.Type.Name == "List`1")
                         {
                             // For list.Contains(x.Field) the column comes from the argument, while
                             // the values come from the list expression.
-                            field = ((MemberExpression)expression2.Arguments[0]).Member.Name;
+                            field = ((MemberExpression)call.Arguments[0]).Member.Name;
                             // Only List<int> is treated as integers; every other List is cast to
                             // List<string>.
-                            if (expression3.Type == typeof(List<int>))
+                            if (member.Type == typeof(List<int>))
                             {
-                                List<int> list = (List<int>)expression3.Compile();
+                                List<int> list = (List<int>)member.Compile();
                                 buildSql = BuildIn<int>(list, field);
                             }
                             else
                             {
-                                List<string> list = (List<string>)expression3.Compile();
+                                List<string> list = (List<string>)member.Compile();
                                 buildSql = BuildIn<string>(list, field);
                             }
                         }
@@ -277,51 +277,51 @@ namespace IxtaZo.Data
                     break;
 
                 case ExpressionType.Equal:
-                    expression = (BinaryExpression)exp;
+                    binary = (BinaryExpression)exp;
                     op = "=";
                     break;
 
                 case ExpressionType.GreaterThan:
-                    expression = (BinaryExpression)exp;
+                    binary = (BinaryExpression)exp;
                     op = ">";
                     break;
 
                 case ExpressionType.GreaterThanOrEqual:
-                    expression = (BinaryExpression)exp;
+                    binary = (BinaryExpression)exp;
                     op = ">=";
                     break;
 
                 case ExpressionType.LessThan:
-                    expression = (BinaryExpression)exp;
+                    binary = (BinaryExpression)exp;
                     op = "<";
                     break;
 
                 case ExpressionType.LessThanOrEqual:
-                    expression = (BinaryExpression)exp;
+                    binary = (BinaryExpression)exp;
                     op = "<=";
                     break;
 
                 case ExpressionType.NotEqual:
-                    expression = (BinaryExpression)exp;
+                    binary = (BinaryExpression)exp;
                     op = "<>";
                     break;
 
                 case ExpressionType.OrElse:
-                    expression = (BinaryExpression)exp;
-                    buildSql = "(" + this.BuildWhere(expression.Left) + " OR " + this.BuildWhere(expression.Right) + ")";
+                    binary = (BinaryExpression)exp;
+                    buildSql = "(" + this.BuildWhere(binary.Left) + " OR " + this.BuildWhere(binary.Right) + ")";
                     break;
             }
             // Comparisons need the entity member on the left; with the member on the right no
             // fragment is produced.
-            if (!string.IsNullOrEmpty(op) && expression.Left is MemberExpression)
+            if (!string.IsNullOrEmpty(op) && binary.Left is MemberExpression)
             {
-                object par = expression.Right.Compile();
-                field = ((MemberExpression)expression.Left).Member.Name;
+                object par = binary.Right.Compile();
+                field = ((MemberExpression)binary.Left).Member.Name;
                 // SQL's = and <> never match NULL, so a comparison with null becomes IS [NOT] NULL.
                 if (par == null && (op == "=" || op == "<>"))
                     return string.Format("[{0}] IS {1}NULL", field, op == "=" ? "" : "NOT ");
                 this.DbParameters.Add(this.provider.NewParameter(field + this.i, par));
-                buildSql = string.Format("[{0}] {1} {2}{3}", new object[] { field, op, this.provider.ParameterFormat, field + this.i });
+                buildSql = string.Format("[{0}] {1} {2}{3}", field, op, this.provider.ParameterFormat, field + this.i);
                 this.i++;
             }
             return buildSql;
