@@ -149,12 +149,10 @@ namespace IxtaZo.Data
                     // OLE DB names parameters by position, so "?" is prefixed to each name made by
                     // NewParameter.
                     ParameterFormat = "?";
-                    ConnectionString = ConnectionString; 
                     break;
                 default:
                     factory = System.Data.Common.DbProviderFactories.GetFactory(providerName);
                     ParameterFormat = "@";
-                    ConnectionString =  ConnectionString; 
                     break;
             }
         }

@@ -414,7 +414,6 @@ namespace IxtaZo.Data
 					{
 						// The value is converted with int.Parse, so "12" gives 12 and "12.5" throws,
 						// which ends in 0.
-						string str = sdr.GetValue(0).ToString();
 						recount = int.Parse(sdr.GetValue(0).ToString());
 					}
 				}

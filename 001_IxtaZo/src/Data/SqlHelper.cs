@@ -21,12 +21,12 @@ namespace IxtaZo.Data
         /// Holds readers returned by the stored-procedure ReSelectdr overload. Entries are only
         /// added here, never removed or disposed.
         /// </summary>
-        private List<SqlDataReader> ck;
+        private List<SqlDataReader> dataReaderList;
 
         public List<SqlDataReader> DataReaderList
         {
-            get { return ck; }
-            set { ck = value; }
+            get { return dataReaderList; }
+            set { dataReaderList = value; }
         }
 
         /// <summary>
@@ -475,7 +475,6 @@ namespace IxtaZo.Data
                 SqlDataReader sdr = cmd.ExecuteReader();
                 if (sdr.Read())
                 {
-                    string ss = sdr.GetValue(0).ToString();
                     result = int.Parse(sdr.GetValue(0).ToString());
                 }
                 return result;
