@@ -46,7 +46,7 @@ namespace IxtaZo.Drawing
 
                 Point left = new Point(this.Width - 200, 40);
                 Point right = new Point(this.Width - 160, 42);
-                int flg = 0;
+                int shownSum = 0;
 
                 for (int i = 0; i < list.Count; i++)
                 {
@@ -60,13 +60,13 @@ namespace IxtaZo.Drawing
                         g.DrawString(list[i].Area + " ( " + (list[i].Data * 100L / (float)sum).ToString("0.00") + "% ) ", new Font("Arial", 9), this.FontColor, right);
                         left.Y += 20;
                         right.Y += 20;
-                        flg += list[i].Data;
+                        shownSum += list[i].Data;
                     }
                 }
 
                 g.FillRectangle(new SolidBrush(list.Last().FillColor), left.X, left.Y, 30, 15);
                 g.DrawRectangle(Pens.Gray, left.X, left.Y, 30, 15);
-                g.DrawString("Other ( " + ((sum - flg) * 100L / (float)sum).ToString("0.00") + "% ) ", new Font("Arial", 9), this.FontColor, right);
+                g.DrawString("Other ( " + ((sum - shownSum) * 100L / (float)sum).ToString("0.00") + "% ) ", new Font("Arial", 9), this.FontColor, right);
 
                 // The sweeps are truncated (3 of 7 gives 154, not 154.3), so the closing "Other"
                 // slice also absorbs the lost fractions.
@@ -74,7 +74,7 @@ namespace IxtaZo.Drawing
                 for (int i = 0; i < list.Count; i++)
                 {
                     sweepangle = list[i].Data * 360L / sum;
-                    if ((sweepangle) >= 36)
+                    if (sweepangle >= 36)
                     {
                         g.FillPie(new SolidBrush(list[i].FillColor), 20, 20, this.Height - 40, this.Height - 40, angle, sweepangle);
                         angle += sweepangle;

@@ -11,30 +11,30 @@ namespace IxtaZo.Management
         /// </summary>
         public static bool CreateAppPool(string server, string poolname)
         {
+            bool exists = false;
             bool result = false;
-            bool bReult = false;
             using (DirectoryEntry app = new DirectoryEntry("IIS://" + server + "/W3SVC/AppPools"))
             {
                 foreach (DirectoryEntry child in app.Children)
                 {
                     if (child.Name == poolname)
                     {
-                        result = true;  //已存在
+                        exists = true;  //已存在
                     }
                     child.Dispose();
                 }
-                if (result)
+                if (exists)
                 {
-                    return bReult;
+                    return result;
                 }
                 using (DirectoryEntry child = app.Children.Add(poolname, "IIsApplicationPool"))
                 {
                     child.CommitChanges();
-                    bReult = true;
+                    result = true;
                 }
             }
 
-            return bReult;
+            return result;
         }
 
 
