@@ -512,7 +512,7 @@ namespace PerFinMan
             this.Load += new System.EventHandler(this.frmMainManager_Load);
             this.Activated += new System.EventHandler(this.frmMainManager_Activated);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.frmMainManager_FormClosed);
-            this.Deactivate += new System.EventHandler(this.frmMainManager_Leave);
+            this.Deactivate += new System.EventHandler(this.frmMainManager_Deactivate);
             ((System.ComponentModel.ISupportInitialize)(this.dgvTotal)).EndInit();
             this.pnlDGV.ResumeLayout(false);
             this.pnlInput.ResumeLayout(false);

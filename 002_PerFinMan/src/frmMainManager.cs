@@ -275,7 +275,7 @@ namespace PerFinMan
             }
             try
             {
-                decimal re = decimal.Parse(txtMoney.Text);
+                decimal.Parse(txtMoney.Text);
             }
             catch
             {
@@ -290,7 +290,7 @@ namespace PerFinMan
             {
                 try
                 {
-                    DateTime re = DateTime.Parse(txtHappenDate.Text);
+                    DateTime.Parse(txtHappenDate.Text);
                 }
                 catch
                 {
@@ -451,7 +451,7 @@ namespace PerFinMan
             Hotkey.Regist(this.Handle, HotkeyModifiers.MOD_CONTROL, System.Windows.Forms.Keys.D7, new HotKeyCallBackHanlder(KeyType7));
         }
 
-        private void frmMainManager_Leave(object sender, EventArgs e)
+        private void frmMainManager_Deactivate(object sender, EventArgs e)
         {
             Hotkey.UnRegist(this.Handle, new HotKeyCallBackHanlder(NextDate));
             Hotkey.UnRegist(this.Handle, new HotKeyCallBackHanlder(KeyType));
@@ -601,7 +601,7 @@ namespace PerFinMan
             // in both cases. Digit keys report names such as "D5", which never appear in the text,
             // so digits stay.
             string key = Enum.GetName(typeof(Keys), e.KeyCode);
-            if (".0123456789".IndexOf(key) == -1)
+            if (IxtaZo.Base.BaseData.Number.IndexOf(key) == -1)
             {
                 txtMoney.Text = txtMoney.Text.Replace(key.ToUpper(), "").Replace(key.ToLower(), "");
             }
