@@ -27,8 +27,8 @@ namespace PerFinMan
         private void frmReport_Load(object sender, EventArgs e)
         {
             BindTree();
-            ResizePanl(pnlDGV);
-            ResizePanl(pnlReportSimple);
+            ResizePanel(pnlDGV);
+            ResizePanel(pnlReportSimple);
             DataBindCBB("ExpenditureType");
             txtName.Focus();
         }
@@ -69,7 +69,7 @@ namespace PerFinMan
         /// <param name="dtNow"></param>
         /// <param name="pastMonth"></param>
         /// <param name="pastDay"></param>
-        private void BindTreeDAL(TreeNode monthMotherNode, DateTime dtNow, int pastMonth, int pastDay)
+        private void BindTreeMonthOrDay(TreeNode monthMotherNode, DateTime dtNow, int pastMonth, int pastDay)
         {
             // A new month always gets a month node plus its first day; a repeated day within the
             // same month adds nothing, which drops duplicate times on one day.
@@ -118,11 +118,11 @@ namespace PerFinMan
 
                         // A new year always starts with a month node, even when its month is the
                         // previous row's month of the year before.
-                        BindTreeDAL(yearNode, dtNow, 0, pastDay);
+                        BindTreeMonthOrDay(yearNode, dtNow, 0, pastDay);
                     }
                     else
                     {
-                        BindTreeDAL(tvReport.Nodes[tvReport.Nodes.Count - 1], dtNow, pastMonth, pastDay);
+                        BindTreeMonthOrDay(tvReport.Nodes[tvReport.Nodes.Count - 1], dtNow, pastMonth, pastDay);
                     }
                 }
 
@@ -216,10 +216,10 @@ namespace PerFinMan
         /// <summary>
         /// 支出收入类型绑定
         /// </summary>
-        private void DataBindCBB(string tabelName)
+        private void DataBindCBB(string tableName)
         {
             cbbType.Text = "全部";
-            DataTable dt = db.ReSelectdtb("select Name,RecordID from " + tabelName);
+            DataTable dt = db.ReSelectdtb("select Name,RecordID from " + tableName);
             if (dt == null)
                 return;
 
@@ -257,8 +257,8 @@ namespace PerFinMan
 
             // The "全部" row uses RecordID -1 and is excluded by text, so choosing it adds no
             // category condition.
-            int k = cbbType.FindString(cbbType.Text);
-            if (k != -1)
+            int index = cbbType.FindString(cbbType.Text);
+            if (index != -1)
             {
                 if (cbbType.Text != "全部")
                     where = " TypeID=" + cbbType.SelectedValue.ToString();
@@ -312,7 +312,7 @@ namespace PerFinMan
             {
                 try
                 {
-                    decimal m = decimal.Parse(txtMoney.Text);
+                    decimal.Parse(txtMoney.Text);
                 }
                 catch { txtMoney.Focus(); return true; }
             }
@@ -321,7 +321,7 @@ namespace PerFinMan
             {
                 try
                 {
-                    DateTime dt = DateTime.Parse(txtRecordTime.Text);
+                    DateTime.Parse(txtRecordTime.Text);
                 }
                 catch { txtRecordTime.Focus(); return true; }
             }
@@ -381,47 +381,47 @@ namespace PerFinMan
         private string GetSelectTime(TreeNode selectNode)
         {
             TreeNode node = selectNode;
-            string midValue = string.Empty;
-            string selectTimeBL = string.Empty;
+            string datePrefix = string.Empty;
+            string selectTime = string.Empty;
             switch (selectNode.Level)
             {
                 case 0:
-                    midValue = node.Text;
+                    datePrefix = node.Text;
                     // Year range runs from the earliest month's day 1 (the last node) to the
                     // latest recorded day (the first node's first child), so it covers only the
                     // months present, e.g. 2007/3/1 to 2007/11/20 23:59:59.
-                    selectTimeBL = " between #" + midValue + "/" + node.LastNode.Text + "/1# and #"
-                        + midValue + "/" + node.FirstNode.Text + "/" + node.FirstNode.FirstNode.Text + " 23:59:59#";
+                    selectTime = " between #" + datePrefix + "/" + node.LastNode.Text + "/1# and #"
+                        + datePrefix + "/" + node.FirstNode.Text + "/" + node.FirstNode.FirstNode.Text + " 23:59:59#";
                     break;
                 case 1:
-                    midValue = node.Parent.Text + "/" + node.Text;
+                    datePrefix = node.Parent.Text + "/" + node.Text;
 
                     // A month node always receives a day node in BindTreeMonth, so the day-31
                     // fallback only applies to a node with no children.
                     if (node.FirstNode == null)
-                        selectTimeBL = " between #" + midValue + "/1# and #" + midValue + "/31 23:59:59#";
+                        selectTime = " between #" + datePrefix + "/1# and #" + datePrefix + "/31 23:59:59#";
                     else
-                        selectTimeBL = " between #" + midValue + "/1# and #" + midValue + "/" + node.FirstNode.Text + " 23:59:59#";
+                        selectTime = " between #" + datePrefix + "/1# and #" + datePrefix + "/" + node.FirstNode.Text + " 23:59:59#";
 
                     break;
                 case 2:
                     // FullPath joins year, month and day with the tree separator, giving a date
                     // like 2007/11/20 for the Access #date# literal.
-                    selectTimeBL = node.FullPath.Replace("\\", "/");
-                    selectTimeBL = " between #" + selectTimeBL + "# and #" + selectTimeBL + " 23:59:59#";
+                    selectTime = node.FullPath.Replace("\\", "/");
+                    selectTime = " between #" + selectTime + "# and #" + selectTime + " 23:59:59#";
                     break;
                 default:
                     break;
             }
-            selectTimeBL = "where a.HappenDate" +  selectTimeBL;
-            return selectTimeBL;
+            selectTime = "where a.HappenDate" +  selectTime;
+            return selectTime;
         }
 
 
         /// <summary>
         /// Fills the area to the right of the tree, leaving room for the input panel at the bottom.
         /// </summary>
-        private void ResizePanl(Panel panel)
+        private void ResizePanel(Panel panel)
         {
             panel.Height = this.Height - 150;
             panel.Width = this.Width - 168;
@@ -443,22 +443,21 @@ namespace PerFinMan
         {
             pnlReportSimple.Visible = false;
             pnlDGV.Visible = true;
-            ResizePanl(pnlDGV);
+            ResizePanel(pnlDGV);
         }
 
         private void rbSimple_Click(object sender, EventArgs e)
         {
             pnlReportSimple.Visible = true;
             pnlDGV.Visible = false;
-            ResizePanl(pnlReportSimple);
+            ResizePanel(pnlReportSimple);
         }
 
         private void dgvTotal_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
         {
             if (e.Row.IsNewRow) return;
 
-            DialogResult message;
-            message = MessageBox.Show("确定要删除该记录？", "数据输入和验证", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+            DialogResult message = MessageBox.Show("确定要删除该记录？", "数据输入和验证", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             if (message == DialogResult.Yes)
             {
                 // Cell 0 is the 编号 column aliased from RecordID in DataBind, so the column order
