@@ -79,22 +79,20 @@ namespace IxtaZo.Drawing
             }
 
             // 计算正弦波的波峰的高度
-            double dBaseAxisLen = bXDir ? ( double )destBmp.Height : ( double )destBmp.Width;
+            double dBaseAxisLen = bXDir ? destBmp.Height : destBmp.Width;
 
             for ( int i = 1; i < destBmp.Width - 1; i++ )
             {
                 for ( int j = 1; j < destBmp.Height - 1; j++ )
                 {
                     // 计算偏移量
-                    double dx = 0;
-                    dx = bXDir ? PI_2 * ( double )j / dBaseAxisLen : PI_2 * ( double )i / dBaseAxisLen;
+                    double dx = bXDir ? PI_2 * j / dBaseAxisLen : PI_2 * i / dBaseAxisLen;
                     dx += dPhase;
                     double dy = Math.Sin( dx );
 
                     // 取得当前点的颜色
-                    int nOldX = 0, nOldY = 0;
-                    nOldX = bXDir ? i + ( int )( dy * dMultValue ) : i;
-                    nOldY = bXDir ? j : j + ( int )( dy * dMultValue );
+                    int nOldX = bXDir ? i + ( int )( dy * dMultValue ) : i;
+                    int nOldY = bXDir ? j : j + ( int )( dy * dMultValue );
 
                     Color color = srcBmp.GetPixel( i, j );
                     if ( nOldX >= 0 && nOldX < destBmp.Width

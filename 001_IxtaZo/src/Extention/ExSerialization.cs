@@ -81,7 +81,7 @@ namespace IxtaZo.Extention
             T obj = Activator.CreateInstance<T>();
             using (System.IO.MemoryStream ms = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(jsonText)))
             {
-                var serializer = new DataContractJsonSerializer(obj.GetType()); ;
+                var serializer = new DataContractJsonSerializer(obj.GetType());
                 return (T)serializer.ReadObject(ms);
             }
         }
