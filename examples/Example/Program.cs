@@ -8,7 +8,7 @@ using IxtaZo.Generic;
 namespace Example
 {
     /// <summary>
-    /// A few of IxtaZo's jobs, called as a caller would.
+    /// A few of IxtaZo's features, called as a caller would.
     /// </summary>
     class Program
     {
