@@ -79,8 +79,7 @@ namespace PerFinMan
         }
         private OleDbCommand BuilderQueryCommandText(string strEx, OleDbParameter[] parameters)
         {
-            OleDbCommand storCommand;
-            storCommand = new OleDbCommand(strEx, Connection);
+            OleDbCommand storCommand = new OleDbCommand(strEx, Connection);
             storCommand.CommandType = CommandType.Text;
             if (parameters != null)
             {
@@ -331,8 +330,7 @@ namespace PerFinMan
             if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
             try
             {
-                OleDbCommand oleCommand = new OleDbCommand(strOleDb, Connection);
-                return oleCommand;
+                return new OleDbCommand(strOleDb, Connection);
             }
             catch
             {
@@ -353,16 +351,13 @@ namespace PerFinMan
         {
             try
             {
-                OleDbDataReader reader;
                 OleDbCommand command = BuilderQueryCommandStorPro(storedProcName, parameters);
 
                 if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
 
                 // The reader owns the connection from here on. On failure this overload closes
                 // the connection and returns null.
-                reader = command.ExecuteReader(CommandBehavior.CloseConnection);
-
-                return reader;
+                return command.ExecuteReader(CommandBehavior.CloseConnection);
 
             }
             catch
@@ -453,12 +448,12 @@ namespace PerFinMan
 
             try
             {
-                DataSet dt = new DataSet();
+                DataSet ds = new DataSet();
                 if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
                 OleDbDataAdapter odd = new OleDbDataAdapter();
                 odd.SelectCommand = new OleDbCommand(strOleDb, Connection);
-                odd.Fill(dt);
-                return dt;
+                odd.Fill(ds);
+                return ds;
             }
             catch
             {
@@ -714,8 +709,6 @@ namespace PerFinMan
                 OleDbDataReader dr = command.ExecuteReader();
                 if (dr.Read())
                 {
-                    String s = dr.GetValue(0).ToString();
-                    // The value is parsed from the same text as s.
                     result = int.Parse(dr.GetValue(0).ToString());
                 }
                 return result;
