@@ -45,17 +45,8 @@ namespace IxtaZo.Data
 		/// </summary>
 		private SQLiteCommand BuilderQueryCommandStorPro(string storedProcName, params SQLiteParameter[] parameters)
 		{
-			SQLiteCommand command;
-			if (storedProcName.IndexOf('@') >= 0)
-			{
-				command = new SQLiteCommand(storedProcName, Connection);
-				command.CommandType = CommandType.Text;
-			}
-			else
-			{
-				command = new SQLiteCommand(storedProcName, Connection);
-				command.CommandType = CommandType.Text;
-			}
+			SQLiteCommand command = new SQLiteCommand(storedProcName, Connection);
+			command.CommandType = CommandType.Text;
 
 			// A null array adds nothing. Parameter objects are added as given, so one instance
 			// cannot be passed to two live commands.
@@ -220,11 +211,9 @@ namespace IxtaZo.Data
 			{
 				// The command is built before the connection is opened. A failure inside the try
 				// closes the connection and returns null.
-				SQLiteDataReader reSDR;
 				SQLiteCommand command = BuilderQueryCommandStorPro(storedProcName, parameters);
 				if (Connection.State == ConnectionState.Closed) { Connection.Open(); }
-				reSDR = command.ExecuteReader(CommandBehavior.CloseConnection);
-				return reSDR;
+				return command.ExecuteReader(CommandBehavior.CloseConnection);
 			}
 			catch
 			{
